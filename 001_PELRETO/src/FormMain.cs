@@ -1,22 +1,164 @@
 #region " using "
+using System;
 using System.Drawing;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Timers;
 
 
-using ShinkoComm;
-using jp.zennevex.RegLib;
-using jp.zennevex.RegUtility;
-using jp.zennevex.ComUtility;
-using jp.zennevex.StopWatchLib;
-using jp.zennevex.TenKeyLibrary;
+using ShinkoComm_V205;
+using TenKeyLibrary;
 using PELRETO.Properties;
 using System.ComponentModel.Design;
 #endregion
 
 namespace PELRETO
 {
+  /// <summary>
+  /// Main window. It starts the program behind the opening screen, then shows the setting items
+  /// of the group chosen in the tree.
+  /// </summary>
+  public partial class formMain : Form
+  {
+      private TaskMgr _task;
+
+      public formMain()
+      {
+          InitializeComponent();
+      }
+
+      private void formMain_Load(object sender, EventArgs e)
+      {
+          this.Icon = Resources.icon_main;
+          if (!StartUp())
+          {
+              Close();
+              return;
+          }
+          treeGroup.SelectedNode = treeGroup.Nodes[NodeName._LogTimeGrp];
+          tmUpdate.Start();
+      }
+
+      /// <summary>
+      /// Sets the program going behind the opening screen. False when the user ended it there.
+      /// </summary>
+      private bool StartUp()
+      {
+          _task = new TaskMgr();
+          formOpening opening = new formOpening(_task);
+          opening.Show();
+          opening.ProgressValue = 10;
+          Application.DoEvents();
+          // 初回起動時は通信設定を保存するまで待つ
+          if (_task.SystemXML.bInitSystemFileFlag)
+          {
+              opening.pnlCommCondition.Visible = true;
+              while (_task.SystemXML.bInitSystemFileFlag && !_task.ForceEnd)
+              {
+                  Application.DoEvents();
+                  System.Threading.Thread.Sleep(50);
+              }
+          }
+          if (!_task.ForceEnd)
+          {
+              opening.ProgressValue = 30;
+              _task.CreateDictionary();
+              opening.ProgressValue = 60;
+              LoadComSetFromSystemXML();
+              _task.MonitorVer = Common.GetAssemblyVersion();
+              _task.RDFStat = ERDFs._NoneFile;
+              _task.OnlineStat = OnlineStatus._Offline;
+              opening.ProgressValue = 100;
+              Application.DoEvents();
+          }
+          opening.EndFlag = true;
+          opening.Close();
+          return !_task.ForceEnd;
+      }
+
+      /// <summary>
+      /// Fills OCK.Com and OCK.ConnectNo from System.xml and applies them to the serial link.
+      /// </summary>
+      private void LoadComSetFromSystemXML()
+      {
+          SystemXML.SystemParamater par = _task.SystemXML.Parameter;
+          string[] databitParity = par.CommDatabitParity.Split(' ');
+          _task.OCK.Com.Protocol = 0;
+          _task.OCK.Com.Port = par.CommPort;
+          _task.OCK.Com.Speed = par.CommSpeed;
+          _task.OCK.Com.Databit = databitParity[0];
+          _task.OCK.Com.Parity = (Parity)Enum.Parse(typeof(Parity), databitParity[1], true);
+          _task.OCK.Com.Stopbit = par.CommStopbit == "2" ? StopBits.Two : StopBits.One;
+          _task.OCK.Com.TimeOut = 1000;
+          _task.OCK.Com.Sendwait = 0;
+          _task.OCK.ConnectNo = par.CommNo;
+          if (_task.LULCom == null)
+          {
+              _task.LULCom = new STDComm();
+          }
+          _task.Protocol_Update();
+          _task.LoadComSet(_task.OCK.Com.Protocol, _task.OCK.Com.Port, _task.OCK.Com.Speed, _task.OCK.Com.Parity, _task.OCK.Com.Databit, _task.OCK.Com.Stopbit, _task.OCK.Com.TimeOut, _task.OCK.Com.Sendwait);
+      }
+
+      private void treeGroup_AfterSelect(object sender, TreeViewEventArgs e)
+      {
+          _task.SelectedNodeNo = (short)e.Node.Index;
+          GridUpdate();
+      }
+
+      // 選択グループの項目を表示
+      private void GridUpdate()
+      {
+          dgvItems.Rows.Clear();
+          for (int row = 0; row < _task.GroupNodekmkNo[_task.SelectedNodeNo]; row++)
+          {
+              ushort nCom = (ushort)_task.GetComNoFromDatagridviewcell(_task.SelectedNodeNo, row, colValue.Index);
+              dgvItems.Rows.Add(Resources.ResourceManager.GetString("Com_" + nCom.ToString("0000")), MakeValueText(nCom), _task.MakeUnit(0, nCom));
+          }
+      }
+
+      private string MakeValueText(ushort nCom)
+      {
+          if (nCom >= 65 && nCom <= 80)
+          {
+              return _task.MakeTextForAddressItem(nCom);
+          }
+          if (nCom == 160)
+          {
+              return _task.MakeTextToHexVersion(nCom);
+          }
+          string szkey = Common.GetDicKey(nCom);
+          string szSelect = _task.GetResourceSelectTextFromComNo(nCom);
+          if (szSelect != "" && !_task.DataEmpty[szkey])
+          {
+              string szText = Resources.ResourceManager.GetString(szSelect + _task.DataRD[szkey]);
+              if (szText != null)
+              {
+                  return szText;
+              }
+          }
+          return _task.MakeText(nCom);
+      }
+
+      private void tmUpdate_Tick(object sender, EventArgs e)
+      {
+          if (_task.OnlineStat == OnlineStatus._OfflineToOnlineDuring)
+          {
+              _task.OnlineStat = OnlineStatus._Online;
+          }
+          if (_task.SubDispUpdateReq)
+          {
+              _task.SubDispUpdateReq = false;
+              GridUpdate();
+          }
+          if (this.Enabled != _task.MainDispEnable)
+          {
+              this.Enabled = _task.MainDispEnable;
+          }
+          lblOnline.Text = _task.OnlineStat == OnlineStatus._Online ? "Online" : "Offline";
+      }
+  }
+
   #region " 構造体 "
 
   public struct ControlPositionType
@@ -101,7 +243,13 @@ namespace PELRETO
     /// shifts every later code.
     /// </summary>
     _ReSendRequest,  // Reクエスト
-    _ErrorEnd        // エラー終了
+    _ErrorEnd,       // エラー終了
+    // 別名
+    _Normal = _OK,
+    _SetTxtStat = _OK,
+    _SetWaitOf = _NonCmd,
+    _SetDataFull = _KeyStat,
+    _SetNoChange = _NonRespon
   }
   public enum INPUTTYPE
   {
@@ -143,7 +291,8 @@ namespace PELRETO
       _ReadFile,
       _LULFile,
       _CopyData,
-      _ScreenSettingValue
+      _ScreenSettingValue,
+      _DataDefault = _NoneFile
   }
 
   public enum HEATERTYPE

@@ -437,6 +437,8 @@ namespace PELRETO
                 {
                     ushort ncom = item.nCom;
                     string szkey = Common.GetDicKey(ncom);
+                    // The keys name items only, so every connection shares one set of entries.
+                    if (DataRD.ContainsKey(szkey)) continue;
 
                     DataRD.Add(szkey, Com_Skc[ncom]);
                     DataRD_ForLogYesNoDataNo.Add(szkey, Com_Skc[ncom]);
@@ -2419,7 +2421,7 @@ namespace PELRETO
             foreach (ComRWInf item in lstItems.ToList())
             {
                 ncom = item.nCom;
-                Int16 hundredsDigit = item.hundredsDigit;
+                Int16 hundredsDigit = (Int16)item.hundredsDigit;
                 DataN = item.DataNo;
 
                 szkey = Common.GetDicKey(ncom);

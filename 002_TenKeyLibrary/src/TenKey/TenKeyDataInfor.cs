@@ -350,6 +350,7 @@ namespace TenKeyLibrary.TenKey
     {
         TIME       = 0,
         VALUE      = 1,
+        DEC        = VALUE,
     }
 
 }

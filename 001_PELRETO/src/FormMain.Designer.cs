@@ -1,0 +1,137 @@
+namespace PELRETO
+{
+    partial class formMain
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows フォーム デザイナで生成されたコード
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.treeGroup = new System.Windows.Forms.TreeView();
+            this.dgvItems = new System.Windows.Forms.DataGridView();
+            this.colName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colValue = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colUnit = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.statusStripMain = new System.Windows.Forms.StatusStrip();
+            this.lblOnline = new System.Windows.Forms.ToolStripStatusLabel();
+            this.tmUpdate = new System.Windows.Forms.Timer(this.components);
+            ((System.ComponentModel.ISupportInitialize)(this.dgvItems)).BeginInit();
+            this.statusStripMain.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // treeGroup
+            // 
+            this.treeGroup.Dock = System.Windows.Forms.DockStyle.Left;
+            this.treeGroup.HideSelection = false;
+            this.treeGroup.Name = "treeGroup";
+            this.treeGroup.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
+            new System.Windows.Forms.TreeNode("Log time"),
+            new System.Windows.Forms.TreeNode("Communication parameters"),
+            new System.Windows.Forms.TreeNode("Log function"),
+            new System.Windows.Forms.TreeNode("Log items"),
+            new System.Windows.Forms.TreeNode("Device numbers"),
+            new System.Windows.Forms.TreeNode("Command types"),
+            new System.Windows.Forms.TreeNode("Addresses"),
+            new System.Windows.Forms.TreeNode("Data numbers"),
+            new System.Windows.Forms.TreeNode("Decimal points"),
+            new System.Windows.Forms.TreeNode("Product information")});
+            this.treeGroup.Size = new System.Drawing.Size(210, 500);
+            this.treeGroup.TabIndex = 0;
+            this.treeGroup.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeGroup_AfterSelect);
+            // 
+            // dgvItems
+            // 
+            this.dgvItems.AllowUserToAddRows = false;
+            this.dgvItems.AllowUserToDeleteRows = false;
+            this.dgvItems.AllowUserToResizeRows = false;
+            this.dgvItems.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.colName,
+            this.colValue,
+            this.colUnit});
+            this.dgvItems.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dgvItems.MultiSelect = false;
+            this.dgvItems.Name = "dgvItems";
+            this.dgvItems.ReadOnly = true;
+            this.dgvItems.RowHeadersVisible = false;
+            this.dgvItems.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.dgvItems.TabIndex = 1;
+            // 
+            // colName
+            // 
+            this.colName.HeaderText = "Item";
+            this.colName.Name = "colName";
+            this.colName.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.colName.Width = 220;
+            // 
+            // colValue
+            // 
+            this.colValue.HeaderText = "Value";
+            this.colValue.Name = "colValue";
+            this.colValue.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.colValue.Width = 160;
+            // 
+            // colUnit
+            // 
+            this.colUnit.HeaderText = "Unit";
+            this.colUnit.Name = "colUnit";
+            this.colUnit.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.colUnit.Width = 80;
+            // 
+            // statusStripMain
+            // 
+            this.statusStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.lblOnline});
+            this.statusStripMain.Name = "statusStripMain";
+            // 
+            // lblOnline
+            // 
+            this.lblOnline.Name = "lblOnline";
+            this.lblOnline.Text = "Offline";
+            // 
+            // tmUpdate
+            // 
+            this.tmUpdate.Interval = 200;
+            this.tmUpdate.Tick += new System.EventHandler(this.tmUpdate_Tick);
+            // 
+            // formMain
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.ClientSize = new System.Drawing.Size(700, 480);
+            this.Controls.Add(this.dgvItems);
+            this.Controls.Add(this.treeGroup);
+            this.Controls.Add(this.statusStripMain);
+            this.Name = "formMain";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "PELRETO";
+            this.Load += new System.EventHandler(this.formMain_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.dgvItems)).EndInit();
+            this.statusStripMain.ResumeLayout(false);
+            this.statusStripMain.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.TreeView treeGroup;
+        private System.Windows.Forms.DataGridView dgvItems;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colValue;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colUnit;
+        private System.Windows.Forms.StatusStrip statusStripMain;
+        private System.Windows.Forms.ToolStripStatusLabel lblOnline;
+        private System.Windows.Forms.Timer tmUpdate;
+    }
+}
