@@ -26,9 +26,40 @@ namespace PELRETO
             this.statusStripMain = new System.Windows.Forms.StatusStrip();
             this.lblOnline = new System.Windows.Forms.ToolStripStatusLabel();
             this.tmUpdate = new System.Windows.Forms.Timer(this.components);
+            this.menuStripMain = new System.Windows.Forms.MenuStrip();
+            this.mnuCommunication = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuOnlineOffline = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuSearchPort = new System.Windows.Forms.ToolStripMenuItem();
             ((System.ComponentModel.ISupportInitialize)(this.dgvItems)).BeginInit();
             this.statusStripMain.SuspendLayout();
+            this.menuStripMain.SuspendLayout();
             this.SuspendLayout();
+            // 
+            // menuStripMain
+            // 
+            this.menuStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuCommunication});
+            this.menuStripMain.Name = "menuStripMain";
+            // 
+            // mnuCommunication
+            // 
+            this.mnuCommunication.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuOnlineOffline,
+            this.mnuSearchPort});
+            this.mnuCommunication.Name = "mnuCommunication";
+            this.mnuCommunication.Text = "&Communication";
+            // 
+            // mnuOnlineOffline
+            // 
+            this.mnuOnlineOffline.Name = "mnuOnlineOffline";
+            this.mnuOnlineOffline.Text = "&Online/Offline...";
+            this.mnuOnlineOffline.Click += new System.EventHandler(this.mnuOnlineOffline_Click);
+            // 
+            // mnuSearchPort
+            // 
+            this.mnuSearchPort.Name = "mnuSearchPort";
+            this.mnuSearchPort.Text = "&Search port...";
+            this.mnuSearchPort.Click += new System.EventHandler(this.mnuSearchPort_Click);
             // 
             // treeGroup
             // 
@@ -111,6 +142,8 @@ namespace PELRETO
             this.Controls.Add(this.dgvItems);
             this.Controls.Add(this.treeGroup);
             this.Controls.Add(this.statusStripMain);
+            this.Controls.Add(this.menuStripMain);
+            this.MainMenuStrip = this.menuStripMain;
             this.Name = "formMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "PELRETO";
@@ -118,6 +151,8 @@ namespace PELRETO
             ((System.ComponentModel.ISupportInitialize)(this.dgvItems)).EndInit();
             this.statusStripMain.ResumeLayout(false);
             this.statusStripMain.PerformLayout();
+            this.menuStripMain.ResumeLayout(false);
+            this.menuStripMain.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -133,5 +168,9 @@ namespace PELRETO
         private System.Windows.Forms.StatusStrip statusStripMain;
         private System.Windows.Forms.ToolStripStatusLabel lblOnline;
         private System.Windows.Forms.Timer tmUpdate;
+        private System.Windows.Forms.MenuStrip menuStripMain;
+        private System.Windows.Forms.ToolStripMenuItem mnuCommunication;
+        private System.Windows.Forms.ToolStripMenuItem mnuOnlineOffline;
+        private System.Windows.Forms.ToolStripMenuItem mnuSearchPort;
     }
 }

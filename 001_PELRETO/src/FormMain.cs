@@ -1,5 +1,6 @@
 #region " using "
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO.Ports;
 using System.Windows.Forms;
@@ -21,6 +22,7 @@ namespace PELRETO
   public partial class formMain : Form
   {
       private TaskMgr _task;
+      private formSubDisp_TRS _formTRS;
 
       public formMain()
       {
@@ -65,9 +67,19 @@ namespace PELRETO
               _task.CreateDictionary();
               opening.ProgressValue = 60;
               LoadComSetFromSystemXML();
+              _task.Live = true;
               _task.MonitorVer = Common.GetAssemblyVersion();
               _task.RDFStat = ERDFs._NoneFile;
               _task.OnlineStat = OnlineStatus._Offline;
+              opening.ProgressValue = 80;
+              // 起動時に計器から設定値を読み込む
+              if (_task.SystemXML.Parameter.ValueRead == 0 && _task.Sendcomm.ConnectChk(_task.OCK.ConnectNo) == 2)
+              {
+                  _task.RDFStat = ERDFs._LULFile;
+                  _task.OnlineStat = OnlineStatus._Online;
+                  // ReadCancel goes back to offline itself when the read fails
+                  _task.ReadCancel(_task.OCK.ConnectNo);
+              }
               opening.ProgressValue = 100;
               Application.DoEvents();
           }
@@ -98,6 +110,64 @@ namespace PELRETO
           }
           _task.Protocol_Update();
           _task.LoadComSet(_task.OCK.Com.Protocol, _task.OCK.Com.Port, _task.OCK.Com.Speed, _task.OCK.Com.Parity, _task.OCK.Com.Databit, _task.OCK.Com.Stopbit, _task.OCK.Com.TimeOut, _task.OCK.Com.Sendwait);
+          _task.ComPortOpen = false;
+      }
+
+      // オンライン/オフライン切替
+      private void mnuOnlineOffline_Click(object sender, EventArgs e)
+      {
+          if (_task.OnlineStat != OnlineStatus._Offline)
+          {
+              _task.OnlineStat = OnlineStatus._Offline;
+              if (_task.LULCom != null && _task.ComPortOpen)
+              {
+                  _task.LULCom.PortClose();
+                  _task.ComPortOpen = false;
+              }
+              return;
+          }
+          // The values that a download sends, as formSubDisp_TRS.download picks them
+          Dictionary<string, short> source = _task.DataRD;
+          switch (_task.RDFStat)
+          {
+              case ERDFs._CopyData:
+                  source = _task.DataCopy;
+                  break;
+              case ERDFs._ReadFile:
+                  source = _task.DataRead;
+                  break;
+              case ERDFs._NoneFile:
+                  source = _task.DataDefaut;
+                  break;
+              case ERDFs._ScreenSettingValue:
+                  source = _task.DataScreenSetting;
+                  break;
+          }
+          for (int i = 0; i < 16; i++)
+          {
+              _task.LogYesItemFlg[i] = source[Common.GetDicKey((ushort)(17 + i))] == 1;
+              _task.LogYesNo_DataNo_WriteOrder[i] = i;
+          }
+          if (_formTRS == null)
+          {
+              _formTRS = new formSubDisp_TRS(_task);
+          }
+          _formTRS.Show();
+          _formTRS.BringToFront();
+      }
+
+      // ポート検索
+      private void mnuSearchPort_Click(object sender, EventArgs e)
+      {
+          using (formComAutoSearch search = new formComAutoSearch(_task))
+          {
+              if (search.ShowDialog(this) == DialogResult.OK)
+              {
+                  _task.SystemXML.Parameter.CommPort = _task.OCK.Com.Port;
+                  _task.SystemXML.Write();
+              }
+          }
+          LoadComSetFromSystemXML();
       }
 
       private void treeGroup_AfterSelect(object sender, TreeViewEventArgs e)

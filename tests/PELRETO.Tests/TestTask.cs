@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using PELRETO;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PELRETO.Tests
 {
     /// <summary>
