@@ -10,5 +10,5 @@ for c in ${DEVICE_CONFIG:-Debug Release}; do
 done
 [ -n "$DIR" ] || { echo "Device.exe not built: cd $HERE/Device && dotnet build" >&2; exit 1; }
 NUM="${1:-0}"
-shift
-exec socat PTY,link="$LINK",raw,echo=0 EXEC:"mono $DIR/Device.exe $NUM $*"
+[ $# -gt 0 ] && shift
+exec socat PTY,link="$LINK",raw,echo=0 EXEC:"mono $DIR/Device.exe $NUM${*:+ $*}"
