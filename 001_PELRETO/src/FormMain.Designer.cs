@@ -27,9 +27,16 @@ namespace PELRETO
             this.lblOnline = new System.Windows.Forms.ToolStripStatusLabel();
             this.tmUpdate = new System.Windows.Forms.Timer(this.components);
             this.menuStripMain = new System.Windows.Forms.MenuStrip();
+            this.mnuFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuOpen = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuSave = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuPrint = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuCommunication = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuOnlineOffline = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSearchPort = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuHelp = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuVersion = new System.Windows.Forms.ToolStripMenuItem();
             ((System.ComponentModel.ISupportInitialize)(this.dgvItems)).BeginInit();
             this.statusStripMain.SuspendLayout();
             this.menuStripMain.SuspendLayout();
@@ -38,8 +45,44 @@ namespace PELRETO
             // menuStripMain
             // 
             this.menuStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.mnuCommunication});
+            this.mnuFile,
+            this.mnuCommunication,
+            this.mnuHelp});
             this.menuStripMain.Name = "menuStripMain";
+            // 
+            // mnuFile
+            // 
+            this.mnuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuOpen,
+            this.mnuSave,
+            this.mnuPrint,
+            this.mnuExit});
+            this.mnuFile.Name = "mnuFile";
+            this.mnuFile.Text = "&File";
+            // 
+            // mnuOpen
+            // 
+            this.mnuOpen.Name = "mnuOpen";
+            this.mnuOpen.Text = "&Open...";
+            this.mnuOpen.Click += new System.EventHandler(this.mnuOpen_Click);
+            // 
+            // mnuSave
+            // 
+            this.mnuSave.Name = "mnuSave";
+            this.mnuSave.Text = "&Save...";
+            this.mnuSave.Click += new System.EventHandler(this.mnuSave_Click);
+            // 
+            // mnuPrint
+            // 
+            this.mnuPrint.Name = "mnuPrint";
+            this.mnuPrint.Text = "&Print";
+            this.mnuPrint.Click += new System.EventHandler(this.mnuPrint_Click);
+            // 
+            // mnuExit
+            // 
+            this.mnuExit.Name = "mnuExit";
+            this.mnuExit.Text = "E&xit";
+            this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
             // 
             // mnuCommunication
             // 
@@ -60,6 +103,19 @@ namespace PELRETO
             this.mnuSearchPort.Name = "mnuSearchPort";
             this.mnuSearchPort.Text = "&Search port...";
             this.mnuSearchPort.Click += new System.EventHandler(this.mnuSearchPort_Click);
+            // 
+            // mnuHelp
+            // 
+            this.mnuHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuVersion});
+            this.mnuHelp.Name = "mnuHelp";
+            this.mnuHelp.Text = "&Help";
+            // 
+            // mnuVersion
+            // 
+            this.mnuVersion.Name = "mnuVersion";
+            this.mnuVersion.Text = "&Version...";
+            this.mnuVersion.Click += new System.EventHandler(this.mnuVersion_Click);
             // 
             // treeGroup
             // 
@@ -97,6 +153,7 @@ namespace PELRETO
             this.dgvItems.RowHeadersVisible = false;
             this.dgvItems.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvItems.TabIndex = 1;
+            this.dgvItems.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvItems_CellDoubleClick);
             // 
             // colName
             // 
@@ -147,6 +204,7 @@ namespace PELRETO
             this.Name = "formMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "PELRETO";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.formMain_FormClosing);
             this.Load += new System.EventHandler(this.formMain_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dgvItems)).EndInit();
             this.statusStripMain.ResumeLayout(false);
@@ -169,8 +227,15 @@ namespace PELRETO
         private System.Windows.Forms.ToolStripStatusLabel lblOnline;
         private System.Windows.Forms.Timer tmUpdate;
         private System.Windows.Forms.MenuStrip menuStripMain;
+        private System.Windows.Forms.ToolStripMenuItem mnuFile;
+        private System.Windows.Forms.ToolStripMenuItem mnuOpen;
+        private System.Windows.Forms.ToolStripMenuItem mnuSave;
+        private System.Windows.Forms.ToolStripMenuItem mnuPrint;
+        private System.Windows.Forms.ToolStripMenuItem mnuExit;
         private System.Windows.Forms.ToolStripMenuItem mnuCommunication;
         private System.Windows.Forms.ToolStripMenuItem mnuOnlineOffline;
         private System.Windows.Forms.ToolStripMenuItem mnuSearchPort;
+        private System.Windows.Forms.ToolStripMenuItem mnuHelp;
+        private System.Windows.Forms.ToolStripMenuItem mnuVersion;
     }
 }

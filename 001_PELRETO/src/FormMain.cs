@@ -21,6 +21,7 @@ namespace PELRETO
   /// </summary>
   public partial class formMain : Form
   {
+      private const string FILE_FILTER = "Setting files (*.csv)|*.csv|All files (*.*)|*.*";
       private TaskMgr _task;
       private formSubDisp_TRS _formTRS;
 
@@ -111,6 +112,84 @@ namespace PELRETO
           _task.Protocol_Update();
           _task.LoadComSet(_task.OCK.Com.Protocol, _task.OCK.Com.Port, _task.OCK.Com.Speed, _task.OCK.Com.Parity, _task.OCK.Com.Databit, _task.OCK.Com.Stopbit, _task.OCK.Com.TimeOut, _task.OCK.Com.Sendwait);
           _task.ComPortOpen = false;
+      }
+
+      // 終了処理
+      private void formMain_FormClosing(object sender, FormClosingEventArgs e)
+      {
+          if (_task == null || _task.ForceEnd)
+          {
+              return;
+          }
+          _task.ThreadReadEnd();
+          if (_formTRS != null)
+          {
+              _formTRS.EndFlag = true;
+              _formTRS.Close();
+          }
+          _task.Monitor_end();
+      }
+
+      // 設定値の編集
+      private void dgvItems_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+      {
+          if (e.RowIndex < 0 || e.ColumnIndex != colValue.Index)
+          {
+              return;
+          }
+          ushort nCom = (ushort)_task.GetComNoFromDatagridviewcell(_task.SelectedNodeNo, e.RowIndex, e.ColumnIndex);
+          if (nCom >= 65 && nCom <= 80)
+          {
+              _task.SettingProcAddressValue(nCom, this);
+          }
+          else
+          {
+              _task.SettingProc(_task.OCK.ConnectNo, e.RowIndex, e.ColumnIndex, this);
+          }
+      }
+
+      private void mnuOpen_Click(object sender, EventArgs e)
+      {
+          using (OpenFileDialog dialog = new OpenFileDialog())
+          {
+              dialog.Filter = FILE_FILTER;
+              if (dialog.ShowDialog(this) == DialogResult.OK)
+              {
+                  _task.DatFileLoadProc(dialog.FileName);
+              }
+          }
+      }
+
+      private void mnuSave_Click(object sender, EventArgs e)
+      {
+          using (SaveFileDialog dialog = new SaveFileDialog())
+          {
+              dialog.Filter = FILE_FILTER;
+              if (dialog.ShowDialog(this) == DialogResult.OK)
+              {
+                  _task.DatFileSaveProc(dialog.FileName);
+              }
+          }
+      }
+
+      private void mnuPrint_Click(object sender, EventArgs e)
+      {
+          _task.Printset(this);
+      }
+
+      private void mnuExit_Click(object sender, EventArgs e)
+      {
+          Close();
+      }
+
+      // バージョン情報
+      private void mnuVersion_Click(object sender, EventArgs e)
+      {
+          string szVersion = API.ShortToHex(_task.DataRD[Common.GetDicKey(160)], 4);
+          using (formSubDisp_About about = new formSubDisp_About(Common.GetAssemblyVersion(), szVersion, _task.RDFStat == ERDFs._LULFile))
+          {
+              about.ShowDialog(this);
+          }
       }
 
       // オンライン/オフライン切替

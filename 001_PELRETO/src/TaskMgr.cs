@@ -2632,5 +2632,38 @@ namespace PELRETO
                 MessageBox.Show(Resources.msg055, Resources.msg000, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
+
+        /// <summary>ファイル読込処理</summary>
+        /// <remarks>Reads a file that DatFileSaveProc wrote into DataRead and shows it.</remarks>
+        public void DatFileLoadProc(string szFileName)
+        {
+            try
+            {
+                string[] lines = System.IO.File.ReadAllLines(szFileName, System.Text.Encoding.UTF8);
+                // The first line holds the version; each other line is key,name,value.
+                for (int i = 1; i < lines.Length; i++)
+                {
+                    string[] items = lines[i].Split(',');
+                    UInt16 nCom = UInt16.Parse(items[0]);
+                    string szValue = items[items.Length - 1];
+                    if (nCom >= 65 && nCom <= 80)
+                    {
+                        DataRead[Common.GetDicKey(nCom)] = (short)API.ConvHexToInt(szValue);
+                    }
+                    else
+                    {
+                        DataRead[Common.GetDicKey(nCom)] = Int16.Parse(szValue);
+                    }
+                }
+                DictionaryCopy(DataRead, DataRD, GetItemList(EListType._AllRD));
+                RDFStat = ERDFs._ReadFile;
+                SubDispUpdateReq = true;
+            }
+            catch (Exception ex)
+            {
+                string ss = ex.Message;
+                MessageBox.Show(Resources.msg056, Resources.msg000, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
     }
 }

@@ -574,6 +574,10 @@ namespace PELRETO
 			if (!this.ActiveControl.CausesValidation || !this.CausesValidation) {
 				return;
 			}
+			// Mono also validates the boxes that this mode hides when the dialog closes
+			if (!((Control)sender).Visible) {
+				return;
+			}
 			bool bRst;
 			bool bErr = false;
 			try {

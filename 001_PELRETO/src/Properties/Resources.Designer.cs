@@ -510,6 +510,15 @@ namespace PELRETO.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The file could not be opened..
+        /// </summary>
+        internal static string msg056 {
+            get {
+                return ResourceManager.GetString("msg056", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Sending the data failed..
         /// </summary>
         internal static string msg144 {
