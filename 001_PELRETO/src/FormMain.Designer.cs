@@ -35,6 +35,9 @@ namespace PELRETO
             this.mnuCommunication = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuOnlineOffline = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSearchPort = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuSend = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuReceive = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuClockWrite = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuHelp = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuVersion = new System.Windows.Forms.ToolStripMenuItem();
             ((System.ComponentModel.ISupportInitialize)(this.dgvItems)).BeginInit();
@@ -88,6 +91,9 @@ namespace PELRETO
             // 
             this.mnuCommunication.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuOnlineOffline,
+            this.mnuSend,
+            this.mnuReceive,
+            this.mnuClockWrite,
             this.mnuSearchPort});
             this.mnuCommunication.Name = "mnuCommunication";
             this.mnuCommunication.Text = "&Communication";
@@ -97,6 +103,27 @@ namespace PELRETO
             this.mnuOnlineOffline.Name = "mnuOnlineOffline";
             this.mnuOnlineOffline.Text = "&Online/Offline...";
             this.mnuOnlineOffline.Click += new System.EventHandler(this.mnuOnlineOffline_Click);
+            // 
+            // mnuSend
+            // 
+            this.mnuSend.Enabled = false;
+            this.mnuSend.Name = "mnuSend";
+            this.mnuSend.Text = "Send &to instrument";
+            this.mnuSend.Click += new System.EventHandler(this.mnuSend_Click);
+            // 
+            // mnuReceive
+            // 
+            this.mnuReceive.Enabled = false;
+            this.mnuReceive.Name = "mnuReceive";
+            this.mnuReceive.Text = "&Receive from instrument";
+            this.mnuReceive.Click += new System.EventHandler(this.mnuReceive_Click);
+            // 
+            // mnuClockWrite
+            // 
+            this.mnuClockWrite.CheckOnClick = true;
+            this.mnuClockWrite.Name = "mnuClockWrite";
+            this.mnuClockWrite.Text = "&Write the clock with a send";
+            this.mnuClockWrite.CheckedChanged += new System.EventHandler(this.mnuClockWrite_CheckedChanged);
             // 
             // mnuSearchPort
             // 
@@ -235,6 +262,9 @@ namespace PELRETO
         private System.Windows.Forms.ToolStripMenuItem mnuCommunication;
         private System.Windows.Forms.ToolStripMenuItem mnuOnlineOffline;
         private System.Windows.Forms.ToolStripMenuItem mnuSearchPort;
+        private System.Windows.Forms.ToolStripMenuItem mnuSend;
+        private System.Windows.Forms.ToolStripMenuItem mnuReceive;
+        private System.Windows.Forms.ToolStripMenuItem mnuClockWrite;
         private System.Windows.Forms.ToolStripMenuItem mnuHelp;
         private System.Windows.Forms.ToolStripMenuItem mnuVersion;
     }

@@ -205,7 +205,35 @@ namespace PELRETO
               }
               return;
           }
-          // The values that a download sends, as formSubDisp_TRS.download picks them
+          SetWriteOrder();
+          TransferDialog().Show();
+          _formTRS.BringToFront();
+      }
+
+      // 計器へ送信
+      private void mnuSend_Click(object sender, EventArgs e)
+      {
+          SetWriteOrder();
+          TransferDialog().download(true);
+      }
+
+      // 計器から受信
+      private void mnuReceive_Click(object sender, EventArgs e)
+      {
+          TransferDialog().upload(true, true);
+      }
+
+      private void mnuClockWrite_CheckedChanged(object sender, EventArgs e)
+      {
+          _task.DataTimeSetFlg = mnuClockWrite.Checked;
+      }
+
+      /// <summary>
+      /// Fills LogYesItemFlg and the write order from the values that a download sends, as
+      /// formSubDisp_TRS.download picks them.
+      /// </summary>
+      private void SetWriteOrder()
+      {
           Dictionary<string, short> source = _task.DataRD;
           switch (_task.RDFStat)
           {
@@ -227,12 +255,16 @@ namespace PELRETO
               _task.LogYesItemFlg[i] = source[Common.GetDicKey((ushort)(17 + i))] == 1;
               _task.LogYesNo_DataNo_WriteOrder[i] = i;
           }
+      }
+
+      // The kept transfer dialog
+      private formSubDisp_TRS TransferDialog()
+      {
           if (_formTRS == null)
           {
               _formTRS = new formSubDisp_TRS(_task);
           }
-          _formTRS.Show();
-          _formTRS.BringToFront();
+          return _formTRS;
       }
 
       // ポート検索
@@ -305,6 +337,7 @@ namespace PELRETO
               this.Enabled = _task.MainDispEnable;
           }
           lblOnline.Text = _task.OnlineStat == OnlineStatus._Online ? "Online" : "Offline";
+          mnuSend.Enabled = mnuReceive.Enabled = _task.OnlineStat == OnlineStatus._Online;
       }
   }
 

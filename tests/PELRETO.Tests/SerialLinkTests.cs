@@ -146,6 +146,69 @@ namespace PELRETO.Tests
             task.LULCom.PortClose();
         }
 
+        [Fact]
+        public void MenuSend_WritesTheItemsAndStaysOnline()
+        {
+            TaskMgr task = _device.Connect();
+            for (int i = 0; i < 16; i++)
+            {
+                task.LogYesNo_DataNo_WriteOrder[i] = i;
+            }
+            task.DataRD[TestTask.Key(65)] = 0x0123;
+
+            RunMenuTransfer(task, dialog => dialog.download(true));
+
+            Assert.Equal(OnlineStatus._Online, task.OnlineStat);
+            task.DataRD[TestTask.Key(65)] = 0;
+            Assert.Equal(Ecst._OK, task.Sendcomm.OneItemRead(task.OCK.ConnectNo, 65, 0, 0));
+            Assert.Equal(0x0123, task.DataRD[TestTask.Key(65)]);
+            task.LULCom.PortClose();
+        }
+
+        [Fact]
+        public void MenuReceive_BringsTheValuesAndMarksThemTheInstruments()
+        {
+            TaskMgr task = _device.Connect();
+            task.RDFStat = ERDFs._ReadFile;
+            task.DataRD[TestTask.Key(3)] = 1;
+
+            RunMenuTransfer(task, dialog => dialog.upload(true, true));
+
+            Assert.Equal(ERDFs._LULFile, task.RDFStat);
+            Assert.Equal(OnlineStatus._Online, task.OnlineStat);
+            Assert.Equal(31, task.DataRD[TestTask.Key(3)]);
+        }
+
+        /// <summary>
+        /// Starts a transfer on a transfer dialog as formMain's menu does, and waits for its end.
+        /// </summary>
+        private static void RunMenuTransfer(TaskMgr task, Action<formSubDisp_TRS> start)
+        {
+            task.SubDispUpdateReq = false;
+            using (formSubDisp_TRS dialog = new formSubDisp_TRS(task))
+            {
+                start(dialog);
+                for (int i = 0; i < 600 && !task.SubDispUpdateReq; i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.True(task.SubDispUpdateReq);
+                dialog.EndFlag = true;
+            }
+        }
+
+        [Fact]
+        public void WriteAll_HoldsTheClockOnlyWhenTheTimeSetFlagIsOn()
+        {
+            TaskMgr task = TestTask.Create();
+            ushort[] clock = { 1, 2, 3, 4, 5, 120 };
+
+            Assert.DoesNotContain(task.GetItemList(EListType._WRITEALL), item => Array.IndexOf(clock, item.nCom) >= 0);
+            task.DataTimeSetFlg = true;
+            List<ComRWInf> items = task.GetItemList(EListType._WRITEALL);
+            Assert.All(clock, nCom => Assert.Contains(items, item => item.nCom == nCom));
+        }
+
         [Theory]
         [InlineData("\u0006 0000007DA\u0003", Ecst._OK)]
         [InlineData("\u0015 1\u0003", Ecst._NonCmd)]
