@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Media;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
 using PELRETO.Properties;
 
 namespace PELRETO
@@ -22,10 +23,14 @@ namespace PELRETO
 
         /// <summary>通信エラーチェック</summary>
         /// <returns>True:異常あり False:異常なし</returns>
-        public bool CommErrorShow()
+        public bool CommErrorShow(Exception ex = null)
         {
             // This returns true only when Err holds one of the three listed numbers, or when the
-            // reopen below fails or throws.
+            // reopen below fails or throws. A caught exception sets Err, as VB's catch does.
+            if (ex != null)
+            {
+                ProjectData.SetProjectError(ex);
+            }
             var bRet = false;
             if (Information.Err().Number == 8018 | Information.Err().Number == 8021 ||
                 Information.Err().Number == 5)
@@ -92,6 +97,7 @@ namespace PELRETO
                         _task.LULCom.PortClose();
                 }
             }
+            ProjectData.ClearProjectError();
             return bRet;
         }
 
@@ -210,7 +216,7 @@ namespace PELRETO
                 {
                     //通信を止めたとき,シリアルポートが切られて何か起こる
                     Debug.Print(ex.Message);
-                    CommErrorShow();
+                    CommErrorShow(ex);
                     // After an exception the caller sees an empty string, the same result as a
                     // closed or non-live port.
                     return string.Empty;
@@ -252,7 +258,7 @@ namespace PELRETO
             {
                 //通信を止めたとき,シリアルポートが切られて何か起こる
                 Debug.Print(ex.Message);
-                CommErrorShow();
+                CommErrorShow(ex);
             }
 
             var ret = _task.ComErrMk(nEqNo, sStr);
@@ -337,7 +343,7 @@ namespace PELRETO
             {
                 //通信を止めたとき,シリアルポートが切られて何か起こる
                 Debug.Print(ex.Message);
-                CommErrorShow();
+                CommErrorShow(ex);
             }
             finally
             {
@@ -361,7 +367,7 @@ namespace PELRETO
                     {
                         //通信を止めたとき,シリアルポートが切られて何か起こる
                         Debug.Print(ex.Message);
-                        CommErrorShow();
+                        CommErrorShow(ex);
 
                     }
 
@@ -466,7 +472,7 @@ namespace PELRETO
                 {
                     //通信を止めたとき,シリアルポートが切られて何か起こる
                     Debug.Print(ex.Message);
-                    CommErrorShow();
+                    CommErrorShow(ex);
                     return c;
                 }
 
@@ -548,7 +554,7 @@ namespace PELRETO
                 {
                     //通信を止めたとき,シリアルポートが切られて何か起こる
                     Debug.Print(ex.Message);
-                    CommErrorShow();
+                    CommErrorShow(ex);
                     return c;
                 }
 

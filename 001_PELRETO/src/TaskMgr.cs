@@ -395,22 +395,28 @@ namespace PELRETO
                 // Each line must have at least 8 comma-separated fields: number, name, kind bits
                 // (hex), type bits (hex), min, max, default, warning. More than 171 lines
                 // overflows the arrays. A non-numeric field throws a FormatException.
-                while (!myTextFieldParser.EndOfData)
+                try
                 {
-                    items = myTextFieldParser.ReadFields();
-                    Com_Mno[CSVfileLineCount] = items[0];
-                    Com_Kmk[CSVfileLineCount] = (items[1]);
-                    Com_Sbt[CSVfileLineCount] = API.ConvHexToInt(items[2]);
-                    Com_Tbt[CSVfileLineCount] = API.ConvHexToInt(items[3]);
-                    Com_Min[CSVfileLineCount] = Int16.Parse(items[4]);
-                    // The maximum is parsed as unsigned, so it can be up to 65535. The minimum and
-                    // the default must fit in Int16.
-                    Com_Max[CSVfileLineCount] = UInt16.Parse(items[5]);
-                    Com_Skc[CSVfileLineCount] = Int16.Parse(items[6]);
-                    Com_Wrn[CSVfileLineCount] = Int16.Parse(items[7]);
-                    CSVfileLineCount++;
+                    while (!myTextFieldParser.EndOfData)
+                    {
+                        items = myTextFieldParser.ReadFields();
+                        Com_Mno[CSVfileLineCount] = items[0];
+                        Com_Kmk[CSVfileLineCount] = (items[1]);
+                        Com_Sbt[CSVfileLineCount] = API.ConvHexToInt(items[2]);
+                        Com_Tbt[CSVfileLineCount] = API.ConvHexToInt(items[3]);
+                        Com_Min[CSVfileLineCount] = Int16.Parse(items[4]);
+                        // The maximum is parsed as unsigned, so it can be up to 65535. The minimum and
+                        // the default must fit in Int16.
+                        Com_Max[CSVfileLineCount] = UInt16.Parse(items[5]);
+                        Com_Skc[CSVfileLineCount] = Int16.Parse(items[6]);
+                        Com_Wrn[CSVfileLineCount] = Int16.Parse(items[7]);
+                        CSVfileLineCount++;
+                    }
                 }
-                myTextFieldParser.Dispose();
+                finally
+                {
+                    myTextFieldParser.Dispose();
+                }
             }
             else
             {
@@ -1204,7 +1210,7 @@ namespace PELRETO
                         if (paperSize.Kind == PaperKind.A4)
                         {
 
-                            print_Document_Renamed.PrinterSettings.DefaultPageSettings.PaperSize = paperSize;
+                            print_Document_Renamed.DefaultPageSettings.PaperSize = paperSize;
                             break;
                         }
                     }
@@ -1262,6 +1268,7 @@ namespace PELRETO
                     // The handler is attached only while the preview is open and removed
                     // afterwards, so it is never registered twice on the same document.
                     print_Document_Renamed.PrintPage += this.doc_PrintPage;
+                    _copyNumber = 1;
 
                     // Create a new PrintPreviewDialog to preview our print job.
                     using (PrintPreviewDialog printPrev = new PrintPreviewDialog())
@@ -1271,7 +1278,7 @@ namespace PELRETO
 
                         printPrev.StartPosition = FormStartPosition.CenterScreen;
                         //印刷ダイアログの表示範囲指定
-                        printPrev.Size = new Size(40, 60);
+                        printPrev.Size = new Size(800, 600);
                         //インアイコンの表示
                         printPrev.ShowIcon = false;
 
@@ -1323,6 +1330,8 @@ namespace PELRETO
                 else
                 {
                     e.HasMorePages = false;
+                    _copyNumber = 1;
+                    _pageNumber = e.PageSettings.PrinterSettings.FromPage;
                 }
                 return;
             }
@@ -1346,6 +1355,8 @@ namespace PELRETO
             else
             {
                 e.HasMorePages = false;
+                _copyNumber = 1;
+                _pageNumber = e.PageSettings.PrinterSettings.FromPage;
             }
 
         }
@@ -1398,7 +1409,7 @@ namespace PELRETO
 
             szVal = DecToBin(Value);
 
-            if (n + 1 < szVal.Length)
+            if (n < szVal.Length)
             {
                 szVal = API.Mid(szVal, n + 1) + new string('0', n);
                 Ret = BinToDec(szVal);
@@ -1794,6 +1805,8 @@ namespace PELRETO
             frmSet.SettingChanged += dlgParam;
 
             DialogResult ret = frmSet.ShowDialog();
+            frmSet.SettingChanged -= dlgParam;
+            frmSet.Dispose();
             if (ret == DialogResult.Cancel)
             {
                 DictionaryCopy(DataTemporary, DataRD, GetItemList(EListType._AllRD));
@@ -1948,6 +1961,7 @@ namespace PELRETO
 
             setting.CurrentValue = DataRD[szItemKey];
             DialogResult rt = setting.ShowDialog(owner);
+            setting.Dispose();
 
             if (rt == DialogResult.Cancel)
             {

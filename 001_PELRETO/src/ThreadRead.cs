@@ -99,10 +99,11 @@ namespace PELRETO
         {
             int nEqNo = _nReadEqNo;
             List<ComRWInf> readRWs = _lstReadComs;
+            formReadDisp ReadDisp = null;
 
             try
             {
-                formReadDisp ReadDisp = new formReadDisp(_task);
+                ReadDisp = new formReadDisp(_task);
                 if (_bLoadingDisp)
                 {
                     ReadDisp.ShowScreen();
@@ -144,6 +145,12 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
+                // A pass cut short is a failed read, as a communication error is.
+                _task.UploadComunicationError = true;
+                if (ReadDisp != null)
+                {
+                    ReadDisp.Close();
+                }
                 string ss = ex.Message;
                 MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
             }

@@ -111,12 +111,13 @@ namespace PELRETO
             int nDataNo;                                                    // データ番号
             string szWriteData = "";                                        // 送受データ列
             ushort nHidigit;                                                     // １０ｋ未満の位
+            formReadDisp ReadDisp = null;
 
             try
             {
                 // The progress form is always created, but it is only shown when LoadingDisp was
                 // set to true before WriteStart.
-                formReadDisp ReadDisp = new formReadDisp(_task);
+                ReadDisp = new formReadDisp(_task);
                 ReadDisp.Message = Properties.Resources.msg018;
                 if (_bLoadingDisp)
                 {
@@ -206,8 +207,7 @@ namespace PELRETO
                         }
                         _task.ComErrorNo++;
                     }
-                    // The flag is only ever set inside the loop, so one failed item marks the
-                    // whole pass as failed.
+                    // One failed item, or an exception below, marks the whole pass as failed.
                     if(_task.Download_WriteError != true && wrt != 0)
                     {
                         _task.Download_WriteError = true;
@@ -257,6 +257,12 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
+                // A pass cut short is a failed write: SendComplete rolls it back.
+                _task.Download_WriteError = true;
+                if (ReadDisp != null)
+                {
+                    ReadDisp.Close();
+                }
                 string ss = ex.Message;
                 MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
             }

@@ -114,6 +114,10 @@ namespace PELRETO
             {
                 for (int i = 0; i < ItemList.Count; i++)
                 {
+                    if (_bAbort)
+                    {
+                        break;
+                    }
                     nCom = ItemList[i].nCom;
                     nDataNo = ItemList[i].DataNo;
                     // The device number sent is fixed at 1 for every item, in the slot where
@@ -128,8 +132,7 @@ namespace PELRETO
                     // "0007", and "12345" becomes "2345".
                     szWriteData = API.Right("0000" + ItemList[i].szData, 4);
                     Ecst wrt = _task.Sendcomm.OneItemWrite(nEqNo, nCom, _Eqno, nDataNo, szWriteData, true);
-                    // The flag is only ever set inside the loop, so one failed item marks the
-                    // whole pass as failed.
+                    // One failed item, or an exception below, marks the whole pass as failed.
                     if (_task.Download_WriteError != true && wrt != 0)
                     {
                         _task.Download_WriteError = true;
@@ -142,6 +145,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
+                _task.Download_WriteError = true;
                 string ss = ex.Message;
                 MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
             }

@@ -149,6 +149,7 @@ namespace PELRETO
             this.MinimumSize = new Size(449, 236);
             base.Name = "formComAutoSearch";
             this.Text = "formComAutoSearch";
+            base.FormClosing += this.formComAutoSearch_FormClosing;
             base.ResumeLayout(false);
         }
 
@@ -224,10 +225,11 @@ namespace PELRETO
                     this._task.OCK.Com.Databit = "7";
                     this._task.OCK.Com.Parity = Parity.Even;
                     this._task.OCK.Com.Stopbit = StopBits.One;
-                    // Checked only after the port was opened, so a cancelled scan returns with the
-                    // port still open and ComPortOpen still true.
+                    // Checked only after the port was opened, so a cancelled scan closes it again.
                     if (this._bCancelFlag)
                     {
+                        this._task.LULCom.PortClose();
+                        this._task.ComPortOpen = false;
                         this.btnSearch.Enabled = true;
                         return;
                     }
@@ -288,7 +290,9 @@ namespace PELRETO
                                 return;
                             }
                             // A device answered with some other value. The scan stops here rather
-                            // than trying the remaining ports, and the port is left open.
+                            // than trying the remaining ports, and the port is closed.
+                            this._task.LULCom.PortClose();
+                            this._task.ComPortOpen = false;
                             MessageBox.Show(Resources.msg160, Resources.msg000, MessageBoxButtons.OK);
                             base.DialogResult = DialogResult.Cancel;
                             base.Close();
@@ -299,6 +303,8 @@ namespace PELRETO
             }
             // Reached only after every port failed or gave no normal reply, including when the PC
             // has no serial ports at all.
+            this._task.LULCom.PortClose();
+            this._task.ComPortOpen = false;
             string msg = string.Format(Resources.msg151, new object[0]);
             MessageBox.Show(msg, Resources.msg000, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             base.DialogResult = DialogResult.Cancel;

@@ -207,15 +207,6 @@ namespace PELRETO
         
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // While bInitSystemFileFlag is false, OK only hides the settings panel and shows the
-            // port button again; nothing is saved.
-            if (!_task._systemXML.bInitSystemFileFlag)
-            {
-                this.pnlCommCondition.Visible = false;
-                this.btnportset.Visible = true;
-                return;
-            }
-
             this._task.SystemXML.Parameter.MaxConnect = (int)numMaxConnect.Value;
             this._task.SystemXML.Parameter.CommPort = cmbCommPort.Text;
             this._task.SystemXML.Parameter.CommProtocol = cmbCommProtocol.Text;

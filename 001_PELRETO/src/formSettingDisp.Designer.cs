@@ -785,9 +785,8 @@ namespace PELRETO
 					if (s == string.Empty || _nSel != 0) {
 						_nStart -= 1;
 					} else {
-						//カーソルが前にある
+						//カーソルが前にある: 消す文字はない
 						if (_nStart == 0) {
-							s = s.Substring(1);
 							//カーソルが後ろにある
 						} else if (_nStart == _nTextLen) {
 							s = s.Substring(0, _nTextLen - 1);
@@ -890,9 +889,8 @@ namespace PELRETO
 					if (s == string.Empty || _nSel != 0) {
 						_nStart -= 1;
 					} else {
-						//カーソルが前に先頭にある
+						//カーソルが前に先頭にある: 消す文字はない
 						if (_nStart == 0) {
-							s = s.Substring(1);
 							//カーソルが後ろ終わりにある
 						} else if (_nStart == _nTextLen) {
 							s = s.Substring(0, _nTextLen - 1);

@@ -345,6 +345,7 @@ namespace PELRETO
             if (this._readThread != null)
             {
                 this._readThread.OnComplete -= this._readThread_OnComplete;
+                this._readThread.OnComplete -= this._intreadThread_OnComplete;
                 this._readThread.ReadAbort();
                 this._task.SubDispUpdateReq = true;
                 this._readThread = null;
@@ -397,6 +398,7 @@ namespace PELRETO
                 if (this._readThread != null)
                 {
                     this._readThread.OnComplete -= this._readThread_OnComplete;
+                    this._readThread.OnComplete -= this._intreadThread_OnComplete;
                     this._readThread.ReadAbort();
                     this._readThread = null;
                 }
@@ -483,9 +485,7 @@ namespace PELRETO
                     this._task.ComPortOpen = false;
                 }
             }
-            // This removes _readThread_OnComplete, but _intreadThread_OnComplete is the handler
-            // attached on this path, so it stays on the released thread.
-            this._readThread.OnComplete -= this._readThread_OnComplete;
+            this._readThread.OnComplete -= this._intreadThread_OnComplete;
             this._readThread = null;
         }
 

@@ -647,9 +647,9 @@ namespace TenKeyLibrary
                         {
                             // Toggle rule: every '-' anywhere in the text is stripped, otherwise
                             // one is put in front. The caret moves by one so it stays beside the
-                            // same digit.
+                            // same digit, and stays at 0 when it stood before the sign.
                             TextSetDisp.Text = TextSetDisp.Text.Replace("-", "");
-                            curPointNew--;
+                            curPointNew = Math.Max(0, curPointNew - 1);
                         }
                         else
                         {
@@ -1020,9 +1020,12 @@ namespace TenKeyLibrary
                         break;
                     //BackSpace
                     case (char)0x08:
+                        //nop
+                        break;
+                    // '%' and the apostrophe are not part of a number
                     case (char)0x25:
                     case (char)0x27:
-                        //nop
+                        e.Handled = true;
                         break;
                     //Esc
                     case (char)0x1b: //ESC

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using PELRETO;
 using TenKeyLibrary.TenKey;
 using Xunit;
@@ -127,7 +129,7 @@ namespace PELRETO.Tests
         }
 
         [Fact]
-        public void TenKeyCheckRange_ReadsTheEntryAsHex()
+        public void TenKeyCheckRange_ReadsTheEntryAsHexOrDecimal()
         {
             TenKeyDataInfor info = new TenKeyDataInfor();
             info.HexTypeFlg = true;
@@ -141,6 +143,36 @@ namespace PELRETO.Tests
             info.HighLimit = 15;
             Assert.True(info.CheckRange("F"));
             Assert.False(info.CheckRange("10"));
+
+            info.HexTypeFlg = false;
+            Assert.True(info.CheckRange("10"));
+            Assert.False(info.CheckRange("16"));
+            info.DecimalPoint = 1;
+            Assert.True(info.CheckRange("1.5"));
+            Assert.False(info.CheckRange("1.55"));
+        }
+
+        [Fact]
+        public void TenKeySign_WithTheCaretBeforeTheMinus_TakesTheMinusAway()
+        {
+            TenKeyDataInfor info = new TenKeyDataInfor();
+            info.LowLimit = -10;
+            info.HighLimit = 10;
+            info.CurrentValue = -5;
+            using (TenKeyLibrary.Tenkey key = new TenKeyLibrary.Tenkey(null, info))
+            {
+                key.Show();
+                TextBox text = (TextBox)Field(key, "TextSetDisp");
+                text.Select(0, 0);
+                ((Button)Field(key, "cmdSign")).PerformClick();
+                Assert.Equal("5", text.Text);
+                Assert.Equal(0, text.SelectionStart);
+            }
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
     }
 }

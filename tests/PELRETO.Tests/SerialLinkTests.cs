@@ -179,6 +179,46 @@ namespace PELRETO.Tests
             Assert.Equal(31, task.DataRD[TestTask.Key(3)]);
         }
 
+        [Fact]
+        public void Stop_DuringAReadOfTheListOnly_LeavesTheLinkAsItWas()
+        {
+            TaskMgr task = _device.Connect();
+            using (formSubDisp_TRS dialog = new formSubDisp_TRS(task))
+            {
+                dialog.Show();
+                dialog.upload(false, true);
+                for (int i = 0; i < 50 && !dialog.btnSTOP.Enabled; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                dialog.btnSTOP.PerformClick();
+                Assert.Equal(OnlineStatus._Online, task.OnlineStat);
+                dialog.EndFlag = true;
+            }
+        }
+
+        [Fact]
+        public void WriteOneItemAbort_StopsThePass()
+        {
+            TaskMgr task = _device.Connect();
+            task.Sendcomm.OneItemRead(task.OCK.ConnectNo, 80, 0, 0);
+            short before = task.DataRD[TestTask.Key(80)];
+            List<ComWriteInf> items = new List<ComWriteInf>();
+            for (ushort nCom = 66; nCom <= 80; nCom++)
+            {
+                items.Add(new ComWriteInf { nCom = nCom, TimeOut = 200, szData = "0ABC" });
+            }
+            ThreadWriteOneItem write = new ThreadWriteOneItem(task);
+            write.SetParameter(task.OCK.ConnectNo, items);
+            write.WriteStart();
+            write.WriteAbort();
+
+            Assert.Equal(Ecst._OK, task.Sendcomm.OneItemRead(task.OCK.ConnectNo, 80, 0, 0));
+            Assert.Equal(before, task.DataRD[TestTask.Key(80)]);
+            task.LULCom.PortClose();
+        }
+
         /// <summary>
         /// Starts a transfer on a transfer dialog as formMain's menu does, and waits for its end.
         /// </summary>

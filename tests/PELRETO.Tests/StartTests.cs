@@ -29,6 +29,24 @@ namespace PELRETO.Tests
         }
 
         [Fact]
+        public void OpeningOK_WithSavedSettings_SavesTheChangesAndEnds()
+        {
+            TaskMgr task = TestTask.Create();
+            task.SystemXML.bInitSystemFileFlag = false;
+            using (formOpening opening = new formOpening(task))
+            {
+                opening.Show();
+                opening.numMaxConnect.Value = 3;
+                opening.pnlCommCondition.Visible = true;
+                opening.btnOK.PerformClick();
+                opening.EndFlag = true;
+            }
+
+            Assert.True(task.ForceEnd);
+            Assert.Equal(3, new TaskMgr().SystemXML.Parameter.MaxConnect);
+        }
+
+        [Fact]
         public void GridRows_OfTheTenGroups_NameEveryShownItemOnce()
         {
             TaskMgr task = TestTask.Create();

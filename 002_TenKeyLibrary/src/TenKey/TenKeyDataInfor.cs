@@ -265,15 +265,15 @@ namespace TenKeyLibrary.TenKey
             {
                 intValue = 0;
             }
-            else
+            else if (HexTypeFlg)
             {
-                // The entered text is always read as base 16, whatever HexTypeFlg is, so "10" is
-                // checked as 16. Empty text counts as 0. Text that is not hexadecimal makes
-                // Convert throw instead of returning false.
+                // Empty text counts as 0. Text that is not hexadecimal makes Convert throw
+                // instead of returning false.
                 intValue = Convert.ToInt32 (Value, 16);
             }
 
-            dblValue = intValue;
+            // Without HexTypeFlg the text is decimal and may hold a fractional point.
+            dblValue = (HexTypeFlg || Value == "") ? intValue : Double.Parse(Value);
             // Both limits are inclusive, so a value equal to LowLimit or HighLimit is accepted.
             if (dblValue < LowLimit)
             {
