@@ -236,23 +236,23 @@ namespace PELRETO
 
             string szKey;
 
-            string szKeyno;
+            string szDataCount;
             // A data count of 0 is sent as 1. The count is at least four upper-case hex digits,
             // for example 0 gives "0001" and 26 gives "001A".
             if (szDataNo == 0)
             {
-                szKeyno = string.Format("{0:x4}", szDataNo + 1);
-                szKeyno = szKeyno.ToUpper();
+                szDataCount = string.Format("{0:x4}", szDataNo + 1);
+                szDataCount = szDataCount.ToUpper();
             }
             else
             {
-                szKeyno = string.Format("{0:x4}", szDataNo);
-                szKeyno = szKeyno.ToUpper();
+                szDataCount = string.Format("{0:x4}", szDataNo);
+                szDataCount = szDataCount.ToUpper();
             }
 
             try
             {
-                sStr = _task.Sendcomm.ReadDT(szAddr, szCom, szKeyno, 3);
+                sStr = _task.Sendcomm.ReadDT(szAddr, szCom, szDataCount, 3);
             }
             catch (Exception ex)
             {
@@ -315,11 +315,11 @@ namespace PELRETO
 
             string szKey;
 
-            string szKeyno;
+            string szDataCount;
             string szByteno;
             if (szDataNo == 0)
             {
-                szKeyno = string.Format("{0:x4}", szDataNo + 1);
+                szDataCount = string.Format("{0:x4}", szDataNo + 1);
                 // The byte count is twice the data count, written as at least two hex digits. For
                 // example, a count of 5 gives "0A", and 0 is sent as 1 and gives "02". Counts of
                 // 128 and above give three or more digits, such as 128 giving "100".
@@ -327,8 +327,8 @@ namespace PELRETO
             }
             else
             {
-                szKeyno = string.Format("{0:x4}", szDataNo);
-                szKeyno = szKeyno.ToUpper();
+                szDataCount = string.Format("{0:x4}", szDataNo);
+                szDataCount = szDataCount.ToUpper();
                 szByteno = string.Format("{0:x2}", 2*szDataNo);
                 szByteno = szByteno.ToUpper();
             }
@@ -337,7 +337,7 @@ namespace PELRETO
             {
                 // Data is upper-cased before sending, so hex letters always go out in upper case.
                 szData = szData.ToUpper();
-                sStr = _task.Sendcomm.WriteDT(szAddr, szCom, szData, szKeyno, szByteno, 3);
+                sStr = _task.Sendcomm.WriteDT(szAddr, szCom, szData, szDataCount, szByteno, 3);
             }
             catch (Exception ex)
             {
@@ -361,7 +361,7 @@ namespace PELRETO
                 {
                     try
                     {
-                        sStr = _task.Sendcomm.ReadDT(szAddr, szCom, szKeyno, 2);
+                        sStr = _task.Sendcomm.ReadDT(szAddr, szCom, szDataCount, 2);
                     }
                     catch (Exception ex)
                     {
@@ -416,7 +416,7 @@ namespace PELRETO
         /// </summary>
         internal short OptionChk(int nEqNo = 999)
         {
-            short c = 0;
+            short nRet = 0;
             try
             {
                 _task.ReadOptionError[nEqNo] = false;
@@ -424,11 +424,11 @@ namespace PELRETO
                 if (!_task.ReadOptionError[nEqNo])
                 {
                     //オプションあり
-                    c = 2;
+                    nRet = 2;
                 }
                 else
                 {
-                    c = 0;
+                    nRet = 0;
                     _task.ReadOptionError[nEqNo] = false;
                 }
             }
@@ -438,7 +438,7 @@ namespace PELRETO
                 string strEx = ex.Message;
                 MessageBox.Show(strEx, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
-            return c;
+            return nRet;
         }
         /// <summary>
         /// オフライン運転立ち上げ時、仕分け機の機番を読み取り
@@ -450,17 +450,17 @@ namespace PELRETO
         /// <returns></returns>
         internal short ConnectChk_LogStatus(int nEqNo = 999, bool DownLoadFlg=false)
         {
-            short c = 0;
+            short nRet = 0;
             try
             {
-                ushort j = 0;
-                var szCom = _task.Com_Kmk[j];
+                ushort nCom = Common.Com_0000;
+                var szCom = _task.Com_Kmk[nCom];
                 // Clearing the flag forces SendDT to close and reopen the port before this read.
                 _task.ComPortOpen = false;
                 // The address always comes from OCK.ConnectNo. nEqNo is used only for ComErrMk.
                 var szAddr = _task.GetEqAddr(_task.OCK.ConnectNo);
                 szAddr = szAddr.ToUpper();
-                var szKey = Common.GetDicKey(j);
+                var szKey = Common.GetDicKey(nCom);
 
                 string sStr;
                 try
@@ -473,7 +473,7 @@ namespace PELRETO
                     //通信を止めたとき,シリアルポートが切られて何か起こる
                     Debug.Print(ex.Message);
                     CommErrorShow(ex);
-                    return c;
+                    return nRet;
                 }
 
                 var ret = _task.ComErrMk(nEqNo, sStr);
@@ -484,31 +484,31 @@ namespace PELRETO
 
                     // The machine counts as the right one when item 0 matches either Com_Skc[0] or
                     // LULPRSNo.
-                    if (_task.DataRD[szKey] == _task.Com_Skc[j] || _task.DataRD[szKey] == _task.LULPRSNo)
+                    if (_task.DataRD[szKey] == _task.Com_Skc[nCom] || _task.DataRD[szKey] == _task.LULPRSNo)
                     {
-                        c = 2;
+                        nRet = 2;
                         _task.DataEmpty[szKey] = false;
                         _task.DataConnect = true;
                     }
                     else
                     {
-                        c = 1;
+                        nRet = 1;
                     }
                 }
                 else if (ret == Ecst._ATStat)
                 {
                     if (DownLoadFlg)
                     {
-                        c = 3;
+                        nRet = 3;
                     }
                     else
                     {
-                        c = 4;
+                        nRet = 4;
                     }
                 }
                 else if (ret == Ecst._KeyStat)
                 {
-                    c = 5;
+                    nRet = 5;
                 }
                 else
                 {
@@ -522,7 +522,7 @@ namespace PELRETO
                 string strEx = ex.Message;
                 MessageBox.Show(strEx, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
-            return c;
+            return nRet;
         }
 
         /// <summary>
@@ -535,15 +535,15 @@ namespace PELRETO
         /// <returns></returns>
         internal short ConnectChk(int nEqNo = 999)
         {
-            short c = 0;
+            short nRet = 0;
             try
             {
-                ushort j = 0;
-                var szCom = _task.Com_Kmk[j];
+                ushort nCom = Common.Com_0000;
+                var szCom = _task.Com_Kmk[nCom];
                 _task.ComPortOpen = false;
                 var szAddr = _task.GetEqAddr(_task.OCK.ConnectNo);
                 szAddr = szAddr.ToUpper();
-                var szKey = Common.GetDicKey(j);
+                var szKey = Common.GetDicKey(nCom);
                 string sStr;
 
                 try
@@ -555,7 +555,7 @@ namespace PELRETO
                     //通信を止めたとき,シリアルポートが切られて何か起こる
                     Debug.Print(ex.Message);
                     CommErrorShow(ex);
-                    return c;
+                    return nRet;
                 }
 
                 var ret = _task.ComErrMk(nEqNo, sStr);
@@ -566,15 +566,15 @@ namespace PELRETO
 
                     // The machine counts as the right one when item 0 matches either Com_Skc[0] or
                     // LULPRSNo.
-                    if (_task.DataRD[szKey] == _task.Com_Skc[j] || _task.DataRD[szKey] == _task.LULPRSNo)
+                    if (_task.DataRD[szKey] == _task.Com_Skc[nCom] || _task.DataRD[szKey] == _task.LULPRSNo)
                     {
-                        c = 2;
+                        nRet = 2;
                         _task.DataEmpty[szKey] = false;
                         _task.DataConnect = true;
                     }
                     else
                     {
-                        c = 1;
+                        nRet = 1;
                     }
                 }
                 else
@@ -589,7 +589,7 @@ namespace PELRETO
                 string strEx = ex.Message;
                 MessageBox.Show(strEx, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
-            return c;
+            return nRet;
         }
     }
 }

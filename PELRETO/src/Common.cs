@@ -379,8 +379,8 @@ namespace PELRETO
             {
                 // The file lives in AppData\TALVILIO LORBEVIO\TELRELOR-LUL101J_V101, and the folder is
                 // created even when only reading.
-                string myDocuPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                string shinkolorbevioPath = Path.Combine(myDocuPath, SHINKOLORBEVIO_FOLDER);
+                string appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                string shinkolorbevioPath = Path.Combine(appDataPath, SHINKOLORBEVIO_FOLDER);
                 string myAppPath = Path.Combine(shinkolorbevioPath, PELRETO_Vxx_FOLDER);
                 if(!Directory.Exists(myAppPath))
                 {
@@ -425,8 +425,8 @@ namespace PELRETO
         {
             try
             {
-                string myDocuPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                string shinkolorbevioPath = Path.Combine(myDocuPath, SHINKOLORBEVIO_FOLDER);
+                string appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                string shinkolorbevioPath = Path.Combine(appDataPath, SHINKOLORBEVIO_FOLDER);
                 string myAppPath = Path.Combine(shinkolorbevioPath, PELRETO_Vxx_FOLDER);
                 if (!Directory.Exists(myAppPath))
                 {

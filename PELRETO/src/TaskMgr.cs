@@ -51,7 +51,7 @@ namespace PELRETO
             public int ConnectNo;
             public int MainSelectEqNo;  // 計器番号選択
             public HEATERTYPE HeaterType;  // 加熱器種類タイプ
-            public INPUTTYPE INputType;  //入力種類タイプ 
+            public INPUTTYPE InputType;  //入力種類タイプ 
         }
         public struct ProtocolParameter
         {
@@ -104,7 +104,7 @@ namespace PELRETO
 
         // 通信エラー
         public bool UploadComunicationError;
-        public bool DownloadloadComunicationError;
+        public bool DownloadComunicationError;
 
         // 状態表示
         public StateMgr Option_InforFlag;
@@ -665,7 +665,7 @@ namespace PELRETO
             Ecst ErrCodeRet = Ecst._OK;
 
             string szErr = null;
-            string szBcc = null;
+            string szErrCd = null;
             // エラーコード
             //      ',OK   ,OK
             //      ', "X 1" ,ﾑｼｮｳｺｰﾄﾞ
@@ -697,9 +697,9 @@ namespace PELRETO
                     // After NAK, the third character holds the error digit 1 to 5. A reply shorter
                     // than 3 characters, or one where that character is not a digit, throws here.
                     // The method does not catch it.
-                    szBcc = szRecv.Substring(2, 1);
+                    szErrCd = szRecv.Substring(2, 1);
 
-                    int ErrCd = Convert.ToInt16(szBcc);
+                    int ErrCd = Convert.ToInt16(szErrCd);
 
                     switch (ErrCd)
                     {
@@ -1202,26 +1202,26 @@ namespace PELRETO
 
                 // Landscape A4 is picked when the printer offers it. Otherwise its default paper
                 // stays.
-                using (PrintDocument print_Document_Renamed = new PrintDocument())
+                using (PrintDocument printDocument = new PrintDocument())
                 {
-                    print_Document_Renamed.DefaultPageSettings.Landscape = true;
-                    foreach (PaperSize paperSize in print_Document_Renamed.PrinterSettings.PaperSizes)
+                    printDocument.DefaultPageSettings.Landscape = true;
+                    foreach (PaperSize paperSize in printDocument.PrinterSettings.PaperSizes)
                     {
                         if (paperSize.Kind == PaperKind.A4)
                         {
 
-                            print_Document_Renamed.DefaultPageSettings.PaperSize = paperSize;
+                            printDocument.DefaultPageSettings.PaperSize = paperSize;
                             break;
                         }
                     }
-                    print_Document_Renamed.DefaultPageSettings.Margins.Top = 20;
-                    print_Document_Renamed.DefaultPageSettings.Margins.Bottom = 20;
-                    print_Document_Renamed.DefaultPageSettings.Margins.Left = 30;
-                    print_Document_Renamed.DefaultPageSettings.Margins.Right = 20;
+                    printDocument.DefaultPageSettings.Margins.Top = 20;
+                    printDocument.DefaultPageSettings.Margins.Bottom = 20;
+                    printDocument.DefaultPageSettings.Margins.Left = 30;
+                    printDocument.DefaultPageSettings.Margins.Right = 20;
 
                     using (PrintDialog printDlg = new PrintDialog())
                     {
-                        printDlg.Document = print_Document_Renamed;
+                        printDlg.Document = printDocument;
                         printDlg.AllowCurrentPage = false;
                         //印刷ページ範囲の表示
                         printDlg.AllowSomePages = false;
@@ -1246,18 +1246,18 @@ namespace PELRETO
                             // on.
                             case System.Drawing.Printing.PrintRange.AllPages:
                                 _pageNumber = 1;  // 現在の印刷ページを 1 ページ目に指定する
-                                print_Document_Renamed.PrinterSettings.FromPage = 1;        // 開始ページを 1 に設定する
-                                print_Document_Renamed.PrinterSettings.ToPage = 1;
+                                printDocument.PrinterSettings.FromPage = 1;        // 開始ページを 1 に設定する
+                                printDocument.PrinterSettings.ToPage = 1;
                                 break;
                             case System.Drawing.Printing.PrintRange.CurrentPage:   // 現在表示されているページを印刷します
                                 _pageNumber = 1;  // 現在の印刷ページを 1 ページ目に指定する
-                                print_Document_Renamed.PrinterSettings.FromPage = 1;        // 開始ページを 1 に設定する
-                                print_Document_Renamed.PrinterSettings.ToPage = 1;
+                                printDocument.PrinterSettings.FromPage = 1;        // 開始ページを 1 に設定する
+                                printDocument.PrinterSettings.ToPage = 1;
                                 break;
                             case System.Drawing.Printing.PrintRange.Selection:  // 選択した部分
                                 _pageNumber = 2;  // 現在の印刷ページを 2 ページ目に指定する
-                                print_Document_Renamed.PrinterSettings.FromPage = 2;        // 開始ページを 2 に設定する
-                                print_Document_Renamed.PrinterSettings.ToPage = 3;
+                                printDocument.PrinterSettings.FromPage = 2;        // 開始ページを 2 に設定する
+                                printDocument.PrinterSettings.ToPage = 3;
                                 break;
                             case System.Drawing.Printing.PrintRange.SomePages:      // ページ範囲が 5 から 3 ページと指定されていた場合は、3 ページから印刷を開始する
                                 _pageNumber = printDlg.PrinterSettings.FromPage;                   // 現在の印刷ページに指定されたページ範囲の開始ページを指定する
@@ -1267,14 +1267,14 @@ namespace PELRETO
 
                     // The handler is attached only while the preview is open and removed
                     // afterwards, so it is never registered twice on the same document.
-                    print_Document_Renamed.PrintPage += this.doc_PrintPage;
+                    printDocument.PrintPage += this.doc_PrintPage;
                     _copyNumber = 1;
 
                     // Create a new PrintPreviewDialog to preview our print job.
                     using (PrintPreviewDialog printPrev = new PrintPreviewDialog())
                     {
                         // Associate the document with the PrintPreviewDialog.
-                        printPrev.Document = print_Document_Renamed;
+                        printPrev.Document = printDocument;
 
                         printPrev.StartPosition = FormStartPosition.CenterScreen;
                         //印刷ダイアログの表示範囲指定
@@ -1285,12 +1285,12 @@ namespace PELRETO
                         // Show our print preview!
                         printPrev.ShowDialog(UIForm);
                     }
-                    print_Document_Renamed.PrintPage -= this.doc_PrintPage;
+                    printDocument.PrintPage -= this.doc_PrintPage;
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                string szMsg = e2.Message;
+                string szMsg = ex.Message;
                 MessageBox.Show(szMsg, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
         }
@@ -1377,9 +1377,9 @@ namespace PELRETO
                     LULCom = null;
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                string szMsg = e2.Message;
+                string szMsg = ex.Message;
                 MessageBox.Show(szMsg, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
 
@@ -1767,7 +1767,7 @@ namespace PELRETO
             
             settingInfor= new TenKeyLibrary.TenKey.TenKeyDataInfor();
             settingInfor.Title = Resources.SettingDisp_000_formSettingDisp;
-            settingInfor.DispMpde = TenKeyLibrary.TenKey.EDispMode.DEC;
+            settingInfor.DispMode = TenKeyLibrary.TenKey.EDispMode.DEC;
             settingInfor.DecimalPoint = 0;
 
             // This snapshot must come before DataRD is overwritten below, because the cancel path
@@ -2070,7 +2070,7 @@ namespace PELRETO
         public int GetComNoFromDatagridviewcell(int NodeNo, int RowNo, int ColNo)
         { 
             int ComNo = 0;
-            UInt16 P = 0;
+            UInt16 nRowOffset = 0;
             if (NodeNo == 9)
             {
                 if (RowNo == 2)
@@ -2090,7 +2090,7 @@ namespace PELRETO
                 }
                 else
                 {
-                    ComNo = 1 + P + RowNo;
+                    ComNo = 1 + nRowOffset + RowNo;
                 }
             }
             else
@@ -2099,10 +2099,10 @@ namespace PELRETO
                 {
                     for (short i = 0; i < NodeNo; i++)
                     {
-                        P+= GroupNodekmkNo[i];
+                        nRowOffset+= GroupNodekmkNo[i];
                     }
                 }
-                ComNo = 1 + (P-1) + RowNo;
+                ComNo = 1 + (nRowOffset-1) + RowNo;
             }
             return ComNo;
         }
@@ -2493,7 +2493,7 @@ namespace PELRETO
         /// Gives the same sum, but leaves out the data number item SettingnCom, so the value being
         /// edited can be checked against the rest.
         /// </summary>
-        internal Int16 CheckLogItemCount_ExceptSrttingItem(UInt16 SettingnCom)
+        internal Int16 CheckLogItemCount_ExceptSettingItem(UInt16 SettingnCom)
         {
             Int16 ret = 0;
 

@@ -160,10 +160,10 @@ namespace PELRETO
                     // 200 + 500 = 700.
                     _task.LULCom.TimeOut = writeRWs[i].TimeOut + _task.DeviceTimeout;
                     szWriteData = "";
-                    var szkmck = Common.GetDicKey(nCom);
+                    var szKey = Common.GetDicKey(nCom);
                     // The value is read from DataRD using the four-digit key, then converted to
                     // hex and padded to exactly four characters.
-                    short WrtData = _task.DataRD[szkmck];
+                    short WrtData = _task.DataRD[szKey];
                     szWriteData += API.Right("0000" + API.ConvShortToHex(WrtData), 4);
 
                     // The last argument is false here, where ThreadWriteOneItem passes true.
@@ -229,7 +229,7 @@ namespace PELRETO
                 // well, and msg144 if not. A data error alone also shows msg150.
                 if(_task.ComunicationError[nEqNo] == true)
                 {
-                    _task.DownloadloadComunicationError = true;
+                    _task.DownloadComunicationError = true;
                     _task.FormErrorUpdateReq = true;
                     if (_task.Download_WriteError)
                     {

@@ -70,10 +70,10 @@ namespace PELRETO
         /// <summary>
         /// スレッド引数設定
         /// </summary> 
-        public void SetParameter(int nEqNo, List<ComWriteInf> Item)
+        public void SetParameter(int nEqNo, List<ComWriteInf> lstItems)
         {
             _nWriteEqNo = nEqNo;
-            _lstWritenCom = Item;
+            _lstWritenCom = lstItems;
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace PELRETO
             this.Cmd_Cancel.TabIndex = 21;
             this.Cmd_Cancel.Text = "Cancel";
             this.Cmd_Cancel.UseVisualStyleBackColor = true;
-            this.Cmd_Cancel.Click += this.Cmd_Cancel_Click_1;
+            this.Cmd_Cancel.Click += this.Cmd_Cancel_Click;
             this.Lbl_Protocol.BackColor = Color.White;
             this.Lbl_Protocol.BorderStyle = BorderStyle.Fixed3D;
             this.Lbl_Protocol.Font = new Font("ＭＳ Ｐゴシック", 9f);
@@ -353,7 +353,7 @@ namespace PELRETO
             base.Close();
         }
 
-        private void Cmd_Cancel_Click_1(object sender, EventArgs e)
+        private void Cmd_Cancel_Click(object sender, EventArgs e)
         {
             this._bCancelFlag = true;
             base.Close();

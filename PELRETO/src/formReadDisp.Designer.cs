@@ -65,8 +65,8 @@ namespace PELRETO
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "formReadDisp";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.formReadDisp_FormClosing_1);
-            this.Load += new System.EventHandler(this.formReadDisp_Load_1);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.formReadDisp_FormClosing);
+            this.Load += new System.EventHandler(this.formReadDisp_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

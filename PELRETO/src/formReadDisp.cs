@@ -51,14 +51,14 @@ namespace PELRETO
             Close();
         }
 
-        private void formReadDisp_FormClosing_1(object sender, FormClosingEventArgs e)
+        private void formReadDisp_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Also set by CloseScreen's own Close, so CancelFlag is true after any close, not only
             // a user cancel.
             _bCancelFlag = true;
         }
 
-        private void formReadDisp_Load_1(object sender, System.EventArgs e)
+        private void formReadDisp_Load(object sender, System.EventArgs e)
         {
             pgrWaitBar.Value = 0;
             this.Refresh();

@@ -55,7 +55,7 @@ namespace PELRETO
 		private ushort _szhundredsDigit;
 		private short _sCurrentValue;
 		private short _sSettingValue;
-		private EDispMode _dispMpde;
+		private EDispMode _dispMode;
 		private RANGE _range;
 		private bool _bInMs;
 		private System.Collections.Generic.List<TextBox> _lstTexts;
@@ -365,7 +365,7 @@ namespace PELRETO
 		}
 		public EDispMode DispMode
 		{
-			set { _dispMpde = value; }
+			set { _dispMode = value; }
 		}
 		public short CurrentValue
 		{
@@ -434,7 +434,7 @@ namespace PELRETO
 			_sSettingValue = _sCurrentValue;
 			_range = _task.MakeRange(_nEqNo, _nCHNo, _sznCom);
 			string szUnit = _task.MakeUnit(_nCHNo, _sznCom);
-			switch (_dispMpde) {
+			switch (_dispMode) {
 				case EDispMode.TIME:
 					txtMin.Visible = true;
 					txtSec.Visible = true;
@@ -646,7 +646,7 @@ namespace PELRETO
 						string szKey1 = Common.GetDicKey(newKeisuActive);
 						if (_task.DataRD[szKey1] == 1)   //item was enable.
 						{
-							short nLogItemCount = _task.CheckLogItemCount_ExceptSrttingItem(_sznCom);
+							short nLogItemCount = _task.CheckLogItemCount_ExceptSettingItem(_sznCom);
 							if ((short)(nLogItemCount + val) > 16) {
 								MessageBox.Show(Properties.Resources.msg172, Properties.Resources.msg000);
 								e.Cancel = true;

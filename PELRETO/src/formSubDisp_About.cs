@@ -5,7 +5,7 @@ namespace PELRETO
 {
     public partial class formSubDisp_About : Form
     {
-        private string _szVersuion;
+        private string _szVersion;
         private string _szQTC1Version;
         private bool QTC1VerDispFlg;
 
@@ -31,14 +31,14 @@ namespace PELRETO
             // Must follow InitializeComponent, because it sets text on controls created there.
             InitLang_formSubDisp_About();
 
-            _szVersuion = szVersion;
+            _szVersion = szVersion;
             _szQTC1Version = szQTC1Version;
             QTC1VerDispFlg = VerDispFlg;
         }
 
         private void formSubDisp_About_Load(object sender, System.EventArgs e)
         {
-            lblVersion.Text = _szVersuion;
+            lblVersion.Text = _szVersion;
 
             if (QTC1VerDispFlg == true)
             {

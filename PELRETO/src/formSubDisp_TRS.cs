@@ -156,7 +156,7 @@ namespace PELRETO
             case 1:
             default:
             {
-                this._task.DownloadloadComunicationError = false;
+                this._task.DownloadComunicationError = false;
                 this._nTargetEqNo = this._task.OCK.ConnectNo;
                 // A true result means the transfer must not start, so the method returns without
                 // creating a thread.
@@ -238,9 +238,9 @@ namespace PELRETO
         /// </summary>
         private void _writeThread_OnComplete(object sender, EventArgs e)
         {
-            if (this._writeThread.Abort || this._task.DownloadloadComunicationError)
+            if (this._writeThread.Abort || this._task.DownloadComunicationError)
             {
-                this._task.DownloadloadComunicationError = false;
+                this._task.DownloadComunicationError = false;
                 if (this._task.OnlineStat == OnlineStatus._Offline)
                 {
                     this._task.ReadCancel(this._nTargetEqNo, EListType._OnlineRD);
@@ -358,26 +358,26 @@ namespace PELRETO
         /// </summary>
         private void tmRefresh_Tick(object sender, EventArgs e)
         {
-            bool flag = false;
-            bool flag2 = true;
+            bool bFinished = false;
+            bool bIdle = true;
             if (this._writeThread != null)
             {
-                flag2 = false;
+                bIdle = false;
             }
             else if (this._readThread != null)
             {
-                flag2 = false;
+                bIdle = false;
             }
             else
             {
                 this._task.MainDispEnable = true;
-                flag = true;
+                bFinished = true;
             }
-            this.btnSend.Enabled = flag2;
-            this.btnReci.Enabled = flag2;
-            this.btnEND.Enabled = flag2;
-            this.btnSTOP.Enabled = !flag2;
-            if (flag)
+            this.btnSend.Enabled = bIdle;
+            this.btnReci.Enabled = bIdle;
+            this.btnEND.Enabled = bIdle;
+            this.btnSTOP.Enabled = !bIdle;
+            if (bFinished)
             {
                 this.tmRefresh.Stop();
                 base.Hide();

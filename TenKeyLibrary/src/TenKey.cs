@@ -488,11 +488,11 @@ namespace TenKeyLibrary
             //After the width / Set the width of subsequent
             LabelValue.Text = dataInfor.CurrentValueAsString() + dataInfor.Unit;
             //Label display range low limit / Low limit range for the display label
-            string spWorkStr = dataInfor.LowLimitAsString();
+            string lowLimitText = dataInfor.LowLimitAsString();
             //Label display range HighLimit / High Limit range for the label to display
-            string spWorkStr2 = dataInfor.HighLimitAsString();
+            string highLimitText = dataInfor.HighLimitAsString();
             //For text width measurement / Calculate the width of the text
-            string tmpStrMessage = spWorkStr + " " + Properties.Resources.tenKeyLabeTo + " " + spWorkStr2;
+            string tmpStrMessage = lowLimitText + " " + Properties.Resources.tenKeyLabeTo + " " + highLimitText;
             //If the text is displayed in the label width / If the text is too large for the label
             int labelUnder;
             // If "low ～ high" does not fit on one line, the range wraps after the separator onto
@@ -505,9 +505,9 @@ namespace TenKeyLibrary
                 //Set the Label height / Set label height
                 LabelRange.Height = 50;
                 //Line breaks inserted / Insert a line break
-                LabelRange.Text = spWorkStr + " " + Properties.Resources.tenKeyLabeTo;
+                LabelRange.Text = lowLimitText + " " + Properties.Resources.tenKeyLabeTo;
                 // The "\n" breaks the label text before the high limit.
-                LabelRange.Text += "\n" + spWorkStr2;
+                LabelRange.Text += "\n" + highLimitText;
             }
             else
             {
@@ -582,14 +582,14 @@ namespace TenKeyLibrary
             // A digit button is recognised by its Text parsing as an integer, not by its Tag. A
             // button whose localized Text is not a plain number falls through to the Tag switch,
             // where tags "0" to "9" hit default and insert nothing.
-            Button aryButton = (Button)sender;
+            Button button = (Button)sender;
             string tmpStr = "";
             int tmpInt;
             int curPointPos;
             int curPointNew;
             int intRet;
             //Check if the data in numericalized / If the data has been changed to the numerical value
-            if (Int32.TryParse(aryButton.Text, out intRet))
+            if (Int32.TryParse(button.Text, out intRet))
             {
                 //Is converted to a string /Change the data to the string
                 tmpStr = intRet.ToString();
@@ -600,7 +600,7 @@ namespace TenKeyLibrary
                 // "19" the letters A to F. The sign, backspace and clear cases finish the edit
                 // themselves and return. The other cases set tmpStr and fall through to the shared
                 // insert code.
-                switch ((string)aryButton.Tag)
+                switch ((string)button.Tag)
                 {
                     //Decimal point / Decimal point
                     case "10":

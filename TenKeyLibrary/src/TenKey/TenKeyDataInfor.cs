@@ -32,7 +32,7 @@ namespace TenKeyLibrary.TenKey
         private bool    hexType     = false;
 
         /// <summary>表示モード</summary>
-        private EDispMode   dispmpde    = EDispMode.TIME;
+        private EDispMode   dispMode    = EDispMode.TIME;
 
         /// <summary>文字の整形に用いるformat</summary>
         private string  stringFormat  = "";
@@ -91,10 +91,10 @@ namespace TenKeyLibrary.TenKey
         }
 
         /// <summary>表示モード</summary>
-        public EDispMode DispMpde
+        public EDispMode DispMode
         {
-            get{return dispmpde;}
-            set{dispmpde = value;}
+            get{return dispMode;}
+            set{dispMode = value;}
         }
 
         /// <summary>小数点を表示する桁数</summary>
