@@ -66,7 +66,7 @@ namespace PELRETO
                             _task.ComPortOpen = false;
                             // On a failed reopen the message is shown only when OnlineStat is 0;
                             // otherwise the failure is reported only through the return value.
-                            if (_task.OnlineStat == 0)
+                            if (_task.OnlineStat == OnlineStatus._Online)
                             {
                                 var strMsg = string.Format("{0}\n{1}", Resources.msg005, Resources.msg007);
                                 var strTitle = Resources.msg000;
@@ -112,9 +112,8 @@ namespace PELRETO
         public string ReadDT(string szAddr, string szItem, short sRetry = 2)
         {
             // A single-item read uses the protocol's fixed Datanum as its data count.
-            var sStr = SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.ReadCode, szItem, string.Empty, sRetry,
+            return SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.ReadCode, szItem, string.Empty, sRetry,
                 _task.OCK.Protocol.Datanum);
-            return sStr;
         }
 
         /// <summary>
@@ -128,9 +127,8 @@ namespace PELRETO
         public string ReadDT(string szAddr, string szItem, string szDataNo, short sRetry = 2)
         {
             // A block read sends the caller's decimal data count with the block read code.
-            var sStr = SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.BlkReadCode, szItem, string.Empty, sRetry,
+            return SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.BlkReadCode, szItem, string.Empty, sRetry,
                 szDataNo);
-            return sStr;
         }
 
         /// <summary>
@@ -143,9 +141,8 @@ namespace PELRETO
         /// <returns></returns>
         public string WriteDT(string szAddr, string szItem, string szData, short sRetry = 2)
         {
-            var sStr = SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.WriteCode, szItem, szData, sRetry,
+            return SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.WriteCode, szItem, szData, sRetry,
                 _task.OCK.Protocol.Datanum);
-            return sStr;
         }
 
         /// <summary>
@@ -161,10 +158,9 @@ namespace PELRETO
         public string WriteDT(string szAddr, string szItem, string szData, string szDataNo, string szByteNo,
             short sRetry = 3)
         {
-            var sStr = SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.BlkWriteCode, szItem, szData, sRetry,
+            return SendDT(szAddr, _task.OCK.Protocol.SubCode, _task.OCK.Protocol.BlkWriteCode, szItem, szData, sRetry,
                 szDataNo,
                 szByteNo);
-            return sStr;
         }
 
         /// <summary>
@@ -349,7 +345,7 @@ namespace PELRETO
             {
                 // This restores the configured timeout on every path, so the longer value never
                 // carries over to later requests.
-                _task.LULCom.TimeOut = (int) _task.OCK.Com.TimeOut;
+                _task.LULCom.TimeOut = _task.OCK.Com.TimeOut;
             }
 
             var ret = _task.ComErrMk(nEqNo, sStr);
@@ -435,8 +431,7 @@ namespace PELRETO
             catch (Exception ex)
             {
 
-                string strEx = ex.Message;
-                MessageBox.Show(strEx, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
             return nRet;
         }
@@ -519,8 +514,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
-                string strEx = ex.Message;
-                MessageBox.Show(strEx, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
             return nRet;
         }
@@ -586,8 +580,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
-                string strEx = ex.Message;
-                MessageBox.Show(strEx, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
             return nRet;
         }

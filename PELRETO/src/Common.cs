@@ -412,8 +412,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
-                string ss = ex.Message;
-                MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, MethodBase.GetCurrentMethod().Name);
             }
             return obj;
         }
@@ -448,8 +447,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
-                string ss = ex.Message;
-                MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, MethodBase.GetCurrentMethod().Name);
             }
             return false;
         }

@@ -257,7 +257,7 @@ namespace PELRETO
           }
       }
 
-      // The kept transfer dialog
+      // Made once and kept: closing it only hides it
       private formSubDisp_TRS TransferDialog()
       {
           if (_formTRS == null)

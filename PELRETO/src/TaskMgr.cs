@@ -206,13 +206,13 @@ namespace PELRETO
         /// Sized for 96 instruments, the same as ComunicationError and ReadOptionError, so an
         /// instrument number used as an index must stay below 96.
         /// </summary>
-        public string[] EqNames = new string[96];
+        public string[] EqNames = new string[Common.MaxEqCount];
 
         /// <summary>
         /// Number of grid rows for each node group, indexed by node number 0 to 9.
         /// GetComNoFromDatagridviewcell adds these up to turn a grid row into an item number.
         /// </summary>
-        public UInt16[] GroupNodekmkNo = new UInt16[] { 6, 5, 6, 16, 16, 16, 16, 16, 16, 3 };
+        public UInt16[] GroupNodekmkNo = new UInt16[] { Common.LogTimeGrpkmkNo, Common.ComParaGrpkmkNo, Common.LogFuncGrpkmkNo, Common.LogItemYesNoGrpkmkNo, Common.LogKikiNoGrpkmkNo, Common.CommandTypeGrpkmkNo, Common.AddressGrpkmkNo, Common.DataNoGrpkmkNo, Common.TenPositionGrpkmkNo, Common.ProductAboupGrpkmkNo };
 
 
         #endregion
@@ -243,15 +243,15 @@ namespace PELRETO
 
         // データ定義  
         // 項目定義
-        public string[] Com_Mno = new string[171];
-        public string[] Com_Kmk = new string[171];
-        public int[] Com_Sbt = new int[171];
-        public int[] Com_Tbt = new int[171];
-        public short[] Com_Min = new short[171];
-        public ushort[] Com_Max = new ushort[171];
-        public short[] Com_Skc = new short[171];
-        public short[] Com_Wrn = new short[171];
-        public bool[] Com_Visible = new bool[171];
+        public string[] Com_Mno = new string[Common.MaxAdrCount];
+        public string[] Com_Kmk = new string[Common.MaxAdrCount];
+        public int[] Com_Sbt = new int[Common.MaxAdrCount];
+        public int[] Com_Tbt = new int[Common.MaxAdrCount];
+        public short[] Com_Min = new short[Common.MaxAdrCount];
+        public ushort[] Com_Max = new ushort[Common.MaxAdrCount];
+        public short[] Com_Skc = new short[Common.MaxAdrCount];
+        public short[] Com_Wrn = new short[Common.MaxAdrCount];
+        public bool[] Com_Visible = new bool[Common.MaxAdrCount];
 
         // ログ項目の書込み順序とログ有無フラグ
         public int[] LogYesNo_DataNo_WriteOrder = new int[16];
@@ -263,8 +263,8 @@ namespace PELRETO
         #region 通信エラー
 
         // 通信エラー
-        public bool[] ComunicationError = new bool[96];
-        public bool[] ReadOptionError = new bool[96];
+        public bool[] ComunicationError = new bool[Common.MaxEqCount];
+        public bool[] ReadOptionError = new bool[Common.MaxEqCount];
         public ushort ComErrorNo;
 
         // 計器状態
@@ -426,11 +426,10 @@ namespace PELRETO
             }
 
             ItemCommon = new Dictionary<string, ItemCommonInfo>();
-            ItemCommon.Clear();
 
             // Every one of the 171 rows must have been filled. A missing name is null and makes
             // Add throw, and two rows with the same name make Add throw too.
-            for (UInt16 j = 0; j < 171; j++)
+            for (UInt16 j = 0; j < Common.MaxAdrCount; j++)
             {
                 ItemCommon.Add(Com_Kmk[j], new ItemCommonInfo(j, Com_Sbt[j], Com_Tbt[j], Com_Min[j], Com_Max[j], Com_Skc[j]));
                 Com_Visible[j] = true;
@@ -568,10 +567,8 @@ namespace PELRETO
                 LULCom.PortClose();
                 ComPortHandle = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string szMsg = ex.Message;
-
                 // Error 8012 from the VB error object is handled by opening and closing the port
                 // once, so ComPortHandle ends as true again. Any other error leaves ComPortHandle
                 // unchanged.
@@ -684,15 +681,15 @@ namespace PELRETO
             {
                 szErr = API.Left(szRecv, 1);
                 // An empty reply, or one that starts with ESC (27), counts as no response.
-                if (szErr == "" || szErr == API.ConvByteToString(27))
+                if (szErr == "" || szErr == API.ConvByteToString((byte)Common.ESC))
                 {
                     ErrCodeRet = Ecst._NonRespon;
                 }
-                else if (szErr == API.ConvByteToString(6))
+                else if (szErr == API.ConvByteToString((byte)Common.ACK))
                 { // ACK                
                     ErrCodeRet = Ecst._OK;
                 }
-                else if (szErr == API.ConvByteToString(21))
+                else if (szErr == API.ConvByteToString((byte)Common.NAK))
                 { // NAK
                     // After NAK, the third character holds the error digit 1 to 5. A reply shorter
                     // than 3 characters, or one where that character is not a digit, throws here.
@@ -878,7 +875,7 @@ namespace PELRETO
                     // 160 and 161: 6 + 1 + 107 + 1 + 2 = 117 entries. Every dictionary holds
                     // exactly these keys, so items outside this list (113 to 119, for example)
                     // have no dictionary entry.
-                    for (ushort ncom = 0; ncom <= (ushort)5; ncom++)
+                    for (ushort ncom = 0; ncom <= 5; ncom++)
                     {
                         tmpItem.nCom = ncom;
                         tmpItem.hundredsDigit = 0;
@@ -892,10 +889,9 @@ namespace PELRETO
                     tmpItem.TimeOut = 2000;
                     lstItems.Add(tmpItem);
 
-                    for (ushort ncom = 6; ncom <= (ushort)112; ncom++)
+                    for (ushort ncom = 6; ncom <= 112; ncom++)
                     {
-                        // This works out to just ncom, so the loop adds items 6 to 112 in order.
-                        tmpItem.nCom = (ushort)(6 + (ushort)(ncom - (ushort)6));
+                        tmpItem.nCom = ncom;
                         tmpItem.hundredsDigit = 0;
                         tmpItem.DataNo = 0;
                         tmpItem.TimeOut = 2000;
@@ -907,7 +903,7 @@ namespace PELRETO
                     tmpItem.TimeOut = 2000;
                     lstItems.Add(tmpItem);
 
-                    for (ushort ncom = (ushort)160; ncom <= (ushort)161; ncom++)
+                    for (ushort ncom = 160; ncom <= 161; ncom++)
                     {
                         tmpItem.nCom = ncom;
                         tmpItem.hundredsDigit = 0;
@@ -1290,8 +1286,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
-                string szMsg = ex.Message;
-                MessageBox.Show(szMsg, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
         }
 
@@ -1379,8 +1374,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
-                string szMsg = ex.Message;
-                MessageBox.Show(szMsg, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
             }
 
         }
@@ -1445,7 +1439,6 @@ namespace PELRETO
         public string MakeText(UInt16 nCom)
         {
             string szRet = null;
-            Int16 hundredsDigit = 0;
 
 
             string szkey = Common.GetDicKey(nCom);
@@ -1464,7 +1457,7 @@ namespace PELRETO
             { // 単表示
                 case (0): // 意味なし
                     // 時間設定
-                    if ((Com_Sbt[nCom] & 0x2000) == 0x2000)
+                    if ((Com_Sbt[nCom] & BIT.B13) == BIT.B13)
                     {
                         {
                             if (wData < 0)
@@ -1480,9 +1473,7 @@ namespace PELRETO
                     }
                     break;
             }
-            hundredsDigit = GetDigit(nCom);
-            szRet = MakeDigit(wData, hundredsDigit);
-            return szRet;
+            return MakeDigit(wData, GetDigit(nCom));
         }
 
         /// <summary>
@@ -1493,8 +1484,6 @@ namespace PELRETO
         public string MakeTextForAddressItem(UInt16 nCom)
         {
             // Shows the raw 16-bit value as exactly 4 hex digits, with leading zeros.
-            string szRet = string.Empty;
-
             string szWRkey = Common.GetDicKey(nCom);
             if (DataEmpty[szWRkey] == true)
             {
@@ -1502,9 +1491,7 @@ namespace PELRETO
             }
             uint nData = (uint)DataRD[szWRkey];
 
-            szRet = API.Right("0000" + API.ToHex(nData, 4), 4);
-
-            return szRet;
+            return API.Right("0000" + API.ToHex(nData, 4), 4);
         }
 
         public string MakeTextToHexVersion(UInt16 nCom)
@@ -1793,10 +1780,9 @@ namespace PELRETO
 
             string szkey = Common.GetDicKey(nCom);
             UInt16 nData = (UInt16)DataRD[szkey];
-            uint szData = nData;
 
             settingInfor.Tag1 = nCom;
-            settingInfor.CurrentValue = szData;
+            settingInfor.CurrentValue = nData;
             settingInfor.HexTypeFlg = true;
             settingInfor.HighLimit = 65535;
             settingInfor.LowLimit = 0;
@@ -1899,7 +1885,6 @@ namespace PELRETO
         public void SettingProc(int nEqNo, int RowNo, int ColNo, Control owner)
         {
 
-            string szValueKey = string.Empty;
             string szItemKey = string.Empty;
             UInt16 nCom;
             nCom = (ushort)GetComNoFromDatagridviewcell(SelectedNodeNo, RowNo, ColNo);
@@ -2362,7 +2347,7 @@ namespace PELRETO
             UpdateStateFlag(nEqNo);
 
             // In this case the port is also closed, so the caller does not keep it open.
-            if (bDownloadFlg && Mon1_StateFlag.BitONCheck(0x8000))
+            if (bDownloadFlg && Mon1_StateFlag.BitONCheck(BIT.B15))
             {
                 if (DataClearFlg == true)
                 {
@@ -2393,7 +2378,7 @@ namespace PELRETO
             }
 
             // 制御中状判断
-            if (Mon1_StateFlag.BitONCheck(1))
+            if (Mon1_StateFlag.BitONCheck(BIT.B0))
             {   //  制御中    
                 if (bDownloadFlg)
                 {
@@ -2429,14 +2414,11 @@ namespace PELRETO
         public void DictionaryCopy(Dictionary<string, Int16> DictionarySource, Dictionary<string, Int16> DictionaryTarget, List<ComRWInf> lstItems)
         {
             string szkey = "";
-            int DataN;
             UInt16 ncom;
 
             foreach (ComRWInf item in lstItems.ToList())
             {
                 ncom = item.nCom;
-                Int16 hundredsDigit = (Int16)item.hundredsDigit;
-                DataN = item.DataNo;
 
                 szkey = Common.GetDicKey(ncom);
                 DictionaryTarget[szkey] = DictionarySource[szkey];
@@ -2545,7 +2527,6 @@ namespace PELRETO
         {
             try
             {
-                List<int> lstmufile = new List<int>();
                 List<string> lstText = new List<string>();
                 StringBuilder sb = new StringBuilder();
                 UInt16 nCom;
@@ -2559,14 +2540,12 @@ namespace PELRETO
 
                 sb.Clear();
 
-                lstmufile.Clear();
-
                 foreach (ComRWInf item in GetItemList(EListType._OnlineRD).ToList())
                 {
                     nCom = item.nCom;
                     // The display name comes from the resource "Com_" plus the item number as 4
                     // digits, for example Com_0007.
-                    szCom = rm.GetString(string.Format(resource + nCom.ToString("0000")));
+                    szCom = rm.GetString(resource + nCom.ToString("0000"));
 
                     string szkey = Common.GetDicKey(nCom);
                     sb.Clear();
@@ -2640,9 +2619,8 @@ namespace PELRETO
                 // fails and shows msg055.
                 System.IO.File.SetAttributes(szFileName, System.IO.FileAttributes.ReadOnly);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string ss = ex.Message;
                 MessageBox.Show(Resources.msg055, Resources.msg000, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -2673,9 +2651,8 @@ namespace PELRETO
                 RDFStat = ERDFs._ReadFile;
                 SubDispUpdateReq = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string ss = ex.Message;
                 MessageBox.Show(Resources.msg056, Resources.msg000, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

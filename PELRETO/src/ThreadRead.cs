@@ -151,8 +151,7 @@ namespace PELRETO
                 {
                     ReadDisp.Close();
                 }
-                string ss = ex.Message;
-                MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, MethodBase.GetCurrentMethod().Name);
             }
             ReadComplete();
         }

@@ -76,9 +76,7 @@ namespace PELRETO
         /// <returns>定時リード用プロトコル情報</returns>
         public ComRWInf RegularComRWInf(short nReadIndex)
         {
-            ComRWInf sComRWInf = new ComRWInf();
-
-            return sComRWInf;
+            return new ComRWInf();
         }
 
         /// <summary>
@@ -99,8 +97,7 @@ namespace PELRETO
         /// <returns>表示用文字列</returns>
         private string MakeText(Int16 sValue, Int16 sDigit)
         {
-            String szText = String.Empty;
-            return szText;
+            return String.Empty;
         }
 
     }

@@ -169,7 +169,7 @@ namespace PELRETO
                     // The last argument is false here, where ThreadWriteOneItem passes true.
                     Ecst wrt = _task.Sendcomm.OneItemWrite(nEqNo, nCom, nHidigit, nDataNo, szWriteData, false);
 
-                    if (wrt != 0)
+                    if (wrt != Ecst._OK)
                     {
                         // The error is stored at slot ComErrorNo, and the counter is then
                         // advanced, so the error arrays must have room for every failing item in
@@ -208,7 +208,7 @@ namespace PELRETO
                         _task.ComErrorNo++;
                     }
                     // One failed item, or an exception below, marks the whole pass as failed.
-                    if(_task.Download_WriteError != true && wrt != 0)
+                    if(_task.Download_WriteError != true && wrt != Ecst._OK)
                     {
                         _task.Download_WriteError = true;
                     }
@@ -263,8 +263,7 @@ namespace PELRETO
                 {
                     ReadDisp.Close();
                 }
-                string ss = ex.Message;
-                MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, MethodBase.GetCurrentMethod().Name);
             }
             // This runs before the flags are reset, because the rollback in SendComplete depends
             // on both error flags.
@@ -297,8 +296,6 @@ namespace PELRETO
                 List<ComRWInf> RWLst = _task.GetItemList(EListType._AllRD, 0);
                 ushort nCom;                                                         // 通信番号
                 string idx;
-                ushort nHidigit;                                                     // １０ｋ未満の位
-                int nDataNo;                                                    // データ番号
                 // For _CopyData, any error restores every DataRD entry from DataTemporary. On
                 // success the state switches to _LULFile and a redisplay is requested.
                 if(_task.RDFStat == ERDFs._CopyData)
@@ -308,8 +305,6 @@ namespace PELRETO
                         for (int i = 0; i < RWLst.Count; i++)
                         {
                             nCom = RWLst[i].nCom;
-                            nHidigit = RWLst[i].hundredsDigit;
-                            nDataNo = RWLst[i].DataNo;
                             idx = Common.GetDicKey(nCom);
                             _task.DataRD[idx] = _task.DataTemporary[idx];
 
@@ -334,8 +329,6 @@ namespace PELRETO
                         for (int i = 0; i < RWLst.Count; i++)
                         {
                             nCom = RWLst[i].nCom;
-                            nHidigit = RWLst[i].hundredsDigit;
-                            nDataNo = RWLst[i].DataNo;
                             idx = Common.GetDicKey(nCom);
                             _task.DataRD[idx] = _task.DataTemporary[idx];
                         }

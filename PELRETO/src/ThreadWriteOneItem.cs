@@ -51,7 +51,7 @@ namespace PELRETO
         //===| UIアクセス |===============================================================================
         #region UIアクセス
         /// <summary>
-        /// ThreadWrite　コンストラクタ
+        /// ThreadWriteOneItem　コンストラクタ
         /// </summary>
         public ThreadWriteOneItem(TaskMgr task)
         {
@@ -126,14 +126,13 @@ namespace PELRETO
                     // The per-item timeout is the item's own timeout plus the device timeout, e.g.
                     // 200 + 500 = 700.
                     _task.LULCom.TimeOut = ItemList[i].TimeOut + _task.DeviceTimeout;
-                    string szcom = Common.GetDicKey(nCom);
 
                     // Left-pads with zeros and keeps the last four characters, e.g. "7" becomes
                     // "0007", and "12345" becomes "2345".
                     szWriteData = API.Right("0000" + ItemList[i].szData, 4);
                     Ecst wrt = _task.Sendcomm.OneItemWrite(nEqNo, nCom, _Eqno, nDataNo, szWriteData, true);
                     // One failed item, or an exception below, marks the whole pass as failed.
-                    if (_task.Download_WriteError != true && wrt != 0)
+                    if (_task.Download_WriteError != true && wrt != Ecst._OK)
                     {
                         _task.Download_WriteError = true;
                     }
@@ -146,8 +145,7 @@ namespace PELRETO
             catch (Exception ex)
             {
                 _task.Download_WriteError = true;
-                string ss = ex.Message;
-                MessageBox.Show(ss, MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, MethodBase.GetCurrentMethod().Name);
             }
             // The completion event is raised before the error flags are reset, so handlers still
             // see this pass's results.

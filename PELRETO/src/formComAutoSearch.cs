@@ -205,8 +205,7 @@ namespace PELRETO
                     // The port is closed first so PortOpen starts from a known state even if an
                     // earlier attempt left it open.
                     this._task.LULCom.PortClose();
-                    bool flag = this._task.LULCom.PortOpen();
-                    if (flag)
+                    if (this._task.LULCom.PortOpen())
                     {
                         this._task.ComPortOpen = true;
                     }
@@ -217,10 +216,8 @@ namespace PELRETO
                         // next name.
                         continue;
                     }
-                    short num = 0;
-                    this._task.OCK.Com.Protocol = num;
-                    int num2 = 0;
-                    this._task.OCK.ConnectNo = num2;
+                    this._task.OCK.Com.Protocol = 0;
+                    this._task.OCK.ConnectNo = 0;
                     this._task.OCK.Com.Speed = "9600";
                     this._task.OCK.Com.Databit = "7";
                     this._task.OCK.Com.Parity = Parity.Even;
@@ -243,8 +240,7 @@ namespace PELRETO
                         Application.DoEvents();
                         Thread.Sleep(5);
                         this._task.LULCom.PortClose();
-                        flag = this._task.LULCom.PortOpen();
-                        if (flag)
+                        if (this._task.LULCom.PortOpen())
                         {
                             this._task.ComPortOpen = true;
                         }
@@ -277,7 +273,7 @@ namespace PELRETO
                             this._task.DataRD[dicKey] = (short)API.ConvHexToInt(this._task.LULCom.GetNData((string)null, 1));
                             // A reply that matches either Com_Skc[0] or LULPRSNo counts as the
                             // target device. The port is then closed, and the dialog returns OK.
-                            if (this._task.DataRD[dicKey] == this._task.Com_Skc[(int)id] || this._task.DataRD[dicKey] == this._task.LULPRSNo)
+                            if (this._task.DataRD[dicKey] == this._task.Com_Skc[id] || this._task.DataRD[dicKey] == this._task.LULPRSNo)
                             {
                                 MessageBox.Show(Resources.msg152, Resources.msg000, MessageBoxButtons.OK);
                                 if (this._task.LULCom != null && this._task.ComPortOpen)

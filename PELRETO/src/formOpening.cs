@@ -166,8 +166,7 @@ namespace PELRETO
             }
             catch (Exception ex)
             {
-                string errMsg = ex.Message;
-                MessageBox.Show(errMsg, MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(ex.Message, MethodBase.GetCurrentMethod().Name);
             }
         }
 
@@ -261,7 +260,7 @@ namespace PELRETO
                 this.cmbCommPort.Items.Clear();
                 // Offers every name from COM1 to COM256, whether or not the port exists on this
                 // machine.
-                for (int i = 1; i <= 256; i++)
+                for (int i = 1; i <= Common.MaxPortNo; i++)
                 {
                     this.cmbCommPort.Items.Add("COM" + i.ToString());
                 }

@@ -76,14 +76,10 @@ namespace PELRETO
         {
             set
             {
-                double sValue;
-
                 // The bar's Maximum is 1000, so 0 to 100 maps to 0 to 1000, e.g. 12.34 gives 123.
                 // Values outside that range make the Value setter throw
                 // ArgumentOutOfRangeException.
-                sValue = value * 10.0;
-                int nValue = (int)sValue;
-                pgrWaitBar.Value = nValue;
+                pgrWaitBar.Value = (int)(value * 10.0);
                 pgrWaitBar.Refresh();
             }
         }

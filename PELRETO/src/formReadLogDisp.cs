@@ -62,14 +62,10 @@ namespace PELRETO
         {
             set
             {
-                double sValue;
-
                 // The bar's Maximum is 1000, so the value is a percentage with one decimal, e.g.
                 // 42.57 gives 425. Anything outside 0 to 100 makes the Value setter throw
                 // ArgumentOutOfRangeException.
-                sValue = value * 10.0;
-                int nValue = (int)sValue;
-                pgrWaitBarLog.Value = nValue;
+                pgrWaitBarLog.Value = (int)(value * 10.0);
                 pgrWaitBarLog.Refresh();
             }
         }

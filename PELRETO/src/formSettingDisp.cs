@@ -502,20 +502,16 @@ namespace PELRETO
 				}
 				//値をASCIIコードにして送る
 				string szData = API.Right("0000" + API.ConvShortToHex(_sSettingValue), 4);
-				if (_task.RDFStat == ERDFs._LULFile && (int)_task.OnlineStat == 0) {
+				if (_task.RDFStat == ERDFs._LULFile && _task.OnlineStat == OnlineStatus._Online) {
 					_task.Sendcomm.OneItemWrite(_nEqNo, _sznCom, _szhundredsDigit, 0, szData, true);
 				} else {
 					// 設定値画面初回起動時には設定値データを作成します。
 					if (_task.RDFStat != ERDFs._ScreenSettingValue) {
 						ushort sznCom;
 						string szKey = "";
-						int i;
-						ushort hundredsDigit;
 						System.Collections.Generic.List<ComRWInf> lstRW = _task.GetItemList(EListType._AllRD, 0);
 						for (int nIndex = 0; nIndex < lstRW.Count; nIndex++) {
 							sznCom = lstRW[nIndex].nCom;
-							hundredsDigit = lstRW[nIndex].hundredsDigit;
-							i = lstRW[nIndex].DataNo;
 							szKey = Common.GetDicKey(sznCom);
 							switch (_task.RDFStat) {
 								case ERDFs._CopyData:
@@ -659,8 +655,7 @@ namespace PELRETO
 						_lstTexts[_nIndex].SelectAll();
 					}
 				}
-			} catch (Exception ex) {
-				string err = ex.Message;
+			} catch (Exception) {
 				MessageBox.Show(Properties.Resources.msg040, Properties.Resources.msg000);
 				e.Cancel = true;
 				_lstTexts[_nIndex].SelectAll();

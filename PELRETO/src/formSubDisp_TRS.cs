@@ -179,18 +179,16 @@ namespace PELRETO
                 this._task.ComErrorLst.ErrorIndex = null;
                 this._task.ComErrorLst.MemoStrIndex = null;
                 this._task.ComErrorNo = 0;
-                // The error lists are reset to 360 slots each, which sets the most errors one
+                // The error lists are reset to MaxKmkCount_KakuKmkDownload (360) slots each, which sets the most errors one
                 // transfer can record.
-                this._task.ComErrorLst.KmkIndex = new ushort[360];
-                this._task.ComErrorLst.ErrorIndex = new Ecst[360];
-                this._task.ComErrorLst.MemoStrIndex = new ushort[360];
+                this._task.ComErrorLst.KmkIndex = new ushort[Common.MaxKmkCount_KakuKmkDownload];
+                this._task.ComErrorLst.ErrorIndex = new Ecst[Common.MaxKmkCount_KakuKmkDownload];
+                this._task.ComErrorLst.MemoStrIndex = new ushort[Common.MaxKmkCount_KakuKmkDownload];
                 string dicKey = "";
                 List<ComRWInf> itemList = this._task.GetItemList(EListType._AllRD, 0);
                 for (int i = 0; i < itemList.Count; i++)
                 {
                     ushort nCom = itemList[i].nCom;
-                    int hundredsDigit = (int)itemList[i].hundredsDigit;
-                    int dataNo = itemList[i].DataNo;
                     dicKey = Common.GetDicKey(nCom);
                     // The current values are saved to DataTemporary before DataRD is overwritten
                     // from the source chosen by RDFStat. If RDFStat matches none of the four
@@ -247,7 +245,6 @@ namespace PELRETO
                 }
                 else
                 {
-                    Common.GetDicKey(129);
                     this._task.Mon1_StateFlag.IntData = 0;
                 }
             }
@@ -294,7 +291,6 @@ namespace PELRETO
             if (this._readThread.Abort || this._task.UploadComunicationError)
             {
                 this._task.UploadComunicationError = false;
-                string dicKey = Common.GetDicKey(129);
                 this._task.Mon1_StateFlag.IntData = 0;
             }
             else

@@ -530,9 +530,9 @@ namespace TenKeyLibrary
 
             //Set the item to the input control is prohibited / Set the items which can't be entered
             //Minus / Sign
-            cmdSign.Enabled = (dataInfor.LowLimit < 0) ? true : false;
+            cmdSign.Enabled = dataInfor.LowLimit < 0;
             //Decimal point / Decimal point
-            cmdTen.Enabled = (dataInfor.DecimalPoint > 0) ? true : false;
+            cmdTen.Enabled = dataInfor.DecimalPoint > 0;
         }
         #endregion
 
@@ -544,7 +544,6 @@ namespace TenKeyLibrary
         /// <param name="e">Indicates the Standard events.</param>
         private void Tenkey_Load(object sender, EventArgs e)
         {
-            //The數値入力ボタンを付与
             //Attach the numeric input buttons
             cmd0.Click += new EventHandler(Button_Click);
             // These are attached in Load, which fires once per form, so each button gets one
@@ -753,7 +752,6 @@ namespace TenKeyLibrary
             //Get the current insertion position / Get the current input position
             tmpInt = TextSetDisp.SelectionLength;
             curPointPos = TextSetDisp.SelectionStart;
-            curPointNew = curPointPos + tmpInt;
             //Get the text in the textbox / Get the text in the textbox
             string strTmpMae = TextSetDisp.Text;
             //The latter string of the insertion point / Strings after the input position
