@@ -265,9 +265,9 @@ namespace PELRETO
                 {
                     // The reply data is parsed as hex and cast to short, so values above 0x7FFF
                     // come out negative.
-                    var ch = (short) API.ConvHexToInt(_task.LULCom.GetNData(null));
+                    var sValue = (short) API.ConvHexToInt(_task.LULCom.GetNData(null));
                     szKey = Common.GetDicKey(sznCom);
-                    _task.DataRD[szKey] = ch;
+                    _task.DataRD[szKey] = sValue;
                     // Item 161 is also copied into OptionTypeFlag.
                     if (sznCom == 161)
                     {
@@ -276,9 +276,9 @@ namespace PELRETO
                 }
                 else
                 {
-                    var ch = (short)API.ConvHexToInt(_task.LULCom.GetNData(null));
+                    var sValue = (short)API.ConvHexToInt(_task.LULCom.GetNData(null));
                     szKey = Common.GetDicKey(sznCom);
-                    _task.DataRD_ForLogYesNoDataNo[szKey] = ch;
+                    _task.DataRD_ForLogYesNoDataNo[szKey] = sValue;
                 }
 
 

@@ -638,8 +638,8 @@ namespace PELRETO
 						//check log logic.
 						ushort nCh = (ushort)(_sznCom - 81);
 						short val = (short)fDisp;
-						ushort newKeisuActive = (ushort)(17 + nCh);
-						string szKey1 = Common.GetDicKey(newKeisuActive);
+						ushort nLogYesCom = (ushort)(17 + nCh);
+						string szKey1 = Common.GetDicKey(nLogYesCom);
 						if (_task.DataRD[szKey1] == 1)   //item was enable.
 						{
 							short nLogItemCount = _task.CheckLogItemCount_ExceptSettingItem(_sznCom);
@@ -814,7 +814,7 @@ namespace PELRETO
 		}
 		private void Cmd_Click(object sender, EventArgs e)
 		{
-			string[] b = {
+			string[] keyTexts = {
 				"0",
 				"1",
 				"2",
@@ -851,7 +851,7 @@ namespace PELRETO
 					if ((_lstTexts[_nIndex].Text.Length >= _lstTexts[_nIndex].MaxLength) && _nSel == 0) {
 						_nStart -= 1;
 					} else {
-						s = s.Insert(_nStart, b[nTag]);
+						s = s.Insert(_nStart, keyTexts[nTag]);
 					}
 					break;
 				case 10:
@@ -862,7 +862,7 @@ namespace PELRETO
 						//小数点が入ってるならSkip
 						_nStart -= 1;
 					} else {
-						s = s.Insert(_nStart, b[nTag]);
+						s = s.Insert(_nStart, keyTexts[nTag]);
 					}
 					break;
 				case 11:
@@ -876,7 +876,7 @@ namespace PELRETO
 						_nStart = Math.Max(-1, _nStart - 2);
 						//マイナスが入ってない
 					} else {
-						s = s.Insert(0, b[nTag]);
+						s = s.Insert(0, keyTexts[nTag]);
 					}
 					break;
 				case 12:
