@@ -32,7 +32,7 @@ namespace PELRETO
                 ProjectData.SetProjectError(ex);
             }
             var bRet = false;
-            if (Information.Err().Number == 8018 | Information.Err().Number == 8021 ||
+            if (Information.Err().Number == 8018 || Information.Err().Number == 8021 ||
                 Information.Err().Number == 5)
             {
                 SystemSounds.Beep.Play();

@@ -295,8 +295,8 @@ namespace PELRETO
         public static string GetAssemblyVersion()
         {
             // アセンブリのバージョンを取得
-            Assembly _assembly = Assembly.GetExecutingAssembly();
-            Version ver = _assembly.GetName().Version;
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            Version ver = assembly.GetName().Version;
             return ver.ToString();
         }
         /// <summary>

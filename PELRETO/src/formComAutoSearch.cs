@@ -301,8 +301,7 @@ namespace PELRETO
             // has no serial ports at all.
             this._task.LULCom.PortClose();
             this._task.ComPortOpen = false;
-            string msg = string.Format(Resources.msg151, new object[0]);
-            MessageBox.Show(msg, Resources.msg000, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MessageBox.Show(Resources.msg151, Resources.msg000, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             base.DialogResult = DialogResult.Cancel;
             base.Close();
         }

@@ -16,7 +16,7 @@ namespace PELRETO
         }
 
         /// <summary>
-        /// ' フォーム読込時処理
+        /// フォーム読込時処理
         /// </summary>
         private void formReadLogDisp_Load(object sender, System.EventArgs e)
         {

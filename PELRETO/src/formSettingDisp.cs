@@ -592,7 +592,7 @@ namespace PELRETO
 						MessageBox.Show(Properties.Resources.msg040, Properties.Resources.msg000);
 						e.Cancel = true;
 						_lstTexts[_nIndex].SelectAll();
-					} else if (sSec < 0 || sSec > 59 || (sMin > 23 & sSec != 0)) {
+					} else if (sSec < 0 || sSec > 59 || (sMin > 23 && sSec != 0)) {
 						MessageBox.Show(Properties.Resources.msg040, Properties.Resources.msg000);
 						e.Cancel = true;
 						_lstTexts[_nIndex].SelectAll();
