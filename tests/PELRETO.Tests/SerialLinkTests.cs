@@ -23,14 +23,17 @@ namespace PELRETO.Tests
             ProcessStartInfo psi = new ProcessStartInfo("socat", string.Format("PTY,link={0},raw,echo=0 \"EXEC:mono {1} 0 --set 0003=001F\"", Link, device));
             psi.UseShellExecute = false;
             psi.RedirectStandardError = true;
+            // The stand-in writes "device ..." to stderr once it reads its input; a request sent
+            // before that would get its reply late and shift every later reply.
+            ManualResetEvent ready = new ManualResetEvent(false);
             _socat = Process.Start(psi);
-            _socat.ErrorDataReceived += (s, e) => { };
+            _socat.ErrorDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("device ")) ready.Set(); };
             _socat.BeginErrorReadLine();
+            ready.WaitOne(15000);
             for (int i = 0; i < 100 && !File.Exists(Link); i++)
             {
                 Thread.Sleep(100);
             }
-            Thread.Sleep(500);
         }
 
         /// <summary>
