@@ -23,17 +23,13 @@ namespace PELRETO.Tests
             ProcessStartInfo psi = new ProcessStartInfo("socat", string.Format("PTY,link={0},raw,echo=0 \"EXEC:mono {1} 0 --set 0003=001F\"", Link, device));
             psi.UseShellExecute = false;
             psi.RedirectStandardError = true;
-            // The stand-in writes "device ..." to stderr once it reads its input; a request sent
-            // before that would get its reply late and shift every later reply.
+            // The stand-in writes "device ..." to stderr just before it reads its input, after
+            // socat made the link; a request sent before that would shift every later reply.
             ManualResetEvent ready = new ManualResetEvent(false);
             _socat = Process.Start(psi);
             _socat.ErrorDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("device ")) ready.Set(); };
             _socat.BeginErrorReadLine();
             ready.WaitOne(15000);
-            for (int i = 0; i < 100 && !File.Exists(Link); i++)
-            {
-                Thread.Sleep(100);
-            }
         }
 
         /// <summary>
